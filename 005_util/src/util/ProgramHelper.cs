@@ -75,8 +75,9 @@ namespace util
         {
             get
             {
-                string path = ProgramPath;
-                return Path.GetDirectoryName(path);
+                // Under Mono the main module is mono itself, so the folder comes from the domain.
+                string path = AppDomain.CurrentDomain.BaseDirectory;
+                return path.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
             }
         }
 
