@@ -107,6 +107,10 @@ namespace MyControlEx
 
         public void RmSelectedFiles()
         {
+            while (SelectedItems.Count > 0)
+            {
+                Items.Remove(SelectedItems[0]);
+            }
         }
 
         public string[] Files
