@@ -15,7 +15,7 @@ namespace NORVOBEXLib2
         public string body = "";
         public string subject = "";
 
-        private UDIGFileArgus ufa = null;
+        private UDIGFileArgus ufa;
         private FileStream des_file_stream = null;
         private BinaryWriter des_file_bWriter = null;
         private byte[] keys = null;

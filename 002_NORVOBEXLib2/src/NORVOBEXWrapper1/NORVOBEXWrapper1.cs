@@ -45,7 +45,7 @@ namespace NORVOBEXLib2.NORVOBEXWrapper1
 
                     NORVOBEXFileTypes ft = FileTypesHelper.GetFileType(f1);
                     String t = f1;
-                    if (ft == NORVOBEXFileTypes.Undefined)
+                    if (ft == NORVOBEXFileTypes.None)
                     {
                         Console.WriteLine("[Error] Bad file format:" + f1);
                     }
