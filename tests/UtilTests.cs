@@ -1,0 +1,184 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using util;
+using util.wfUtil;
+using Xunit;
+
+namespace Tests
+{
+    public class UtilTests : IDisposable
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "util-tests-" + Guid.NewGuid().ToString("N"));
+
+        public UtilTests()
+        {
+            Directory.CreateDirectory(_dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_dir, true);
+        }
+
+        [Fact]
+        public void PathHelper_resolves_dot_and_dotdot_against_the_current_path()
+        {
+            string current = Path.Combine(_dir, "a", "b");
+            Assert.Equal(Path.Combine(_dir, "a", "x.txt"), PathHelper.GetAbsolutePath(current, "..\\x.txt"));
+            Assert.Equal(Path.Combine(current, "x.txt"), PathHelper.GetAbsolutePath(current, ".\\x.txt"));
+            Assert.Equal(current, PathHelper.GetAbsolutePath(current, "."));
+            Assert.Equal(Path.Combine(_dir, "x.txt"), PathHelper.GetAbsolutePath(current, "..\\..\\x.txt"));
+            Assert.Throws<Exception>(() => PathHelper.GetAbsolutePath("C:\\", "..\\x.txt"));
+            Assert.True("C:\\a".IsAbsolutePath());
+            Assert.False(PathHelper.ValidateFileName("a?b"));
+        }
+
+        [Fact]
+        public void EncryptHelper_round_trips_strings_data_and_files()
+        {
+            Assert.Equal("机密 text", EncryptHelper.Decrypt(EncryptHelper.Encrypt("机密 text")));
+
+            byte[] key = new byte[16];
+            byte[] data = { 1, 2, 3, 4, 5 };
+            byte[] sealedData = EncryptHelper.EncryptData(data, ref key, true);
+            Assert.NotEqual(new byte[16], key);
+            Assert.Equal(data, EncryptHelper.DecryptData(sealedData, key));
+
+            string plain = Path.Combine(_dir, "plain"), sealedFile = Path.Combine(_dir, "sealed"), back = Path.Combine(_dir, "back");
+            File.WriteAllBytes(plain, new byte[1000]);
+            EncryptHelper.EncryptFile(plain, sealedFile, ref key, false);
+            EncryptHelper.DecryptFile(sealedFile, back, key);
+            Assert.Equal(File.ReadAllBytes(plain), File.ReadAllBytes(back));
+            Assert.Equal(EncryptHelper.GetMD5Str(plain), EncryptHelper.GetMD5Str(back));
+            Assert.Equal(32, EncryptHelper.GetMD5StrOfString("x").Length);
+        }
+
+        [Fact]
+        public void IniHelper_writes_reads_deletes_and_falls_back_to_defaults()
+        {
+            var ini = new IniHelper(Path.Combine(_dir, "a.ini"));
+            Assert.Equal("none", ini.ReadString("OPTIONS", "password", "none"));
+            ini.WriteString("OPTIONS", "password", "密码");
+            ini.WriteInt("OPTIONS", "openTimes", 3);
+            ini.WriteString("SmtpArgus", "Host", "127.0.0.1");
+            ini.WriteString("options", "PASSWORD", "new");
+            Assert.Equal("new", ini.ReadString("OPTIONS", "password", null));
+            Assert.Equal(3, ini.ReadInt("OPTIONS", "openTimes", 0));
+            Assert.Equal("127.0.0.1", new IniHelper(Path.Combine(_dir, "a.ini")).ReadString("SmtpArgus", "Host", ""));
+            Assert.Equal(7, ini.ReadInt("OPTIONS", "password", 7));
+            Assert.Equal("", ini.ReadString("SmtpArgus", "openTimes", ""));
+
+            ini.DelKey("OPTIONS", "password");
+            ini.DelKey("OPTIONS", "missing");
+            Assert.Null(ini.ReadString("OPTIONS", "password", null));
+            Assert.Equal(3, ini.ReadInt("OPTIONS", "openTimes", 0));
+        }
+
+        [Fact]
+        public void StringHelper_and_IdentifyHelper_tell_their_cases_apart()
+        {
+            Assert.Equal(StringEmptyConditions.Both, StringHelper.IsAllEmpty("", ""));
+            Assert.Equal(StringEmptyConditions.OnlyOne, StringHelper.IsAllEmpty("a", ""));
+            Assert.Equal(StringEmptyConditions.None, StringHelper.IsAllEmpty("a", "b"));
+            Assert.Equal("a;b", StringHelper.UnSplit(new[] { "a", "b" }, ';'));
+            Assert.True(IdentifyHelper.IsAllEquals(1, 1, 1));
+            Assert.False(IdentifyHelper.IsAllEquals(1, 1, 2));
+            Assert.False(IdentifyHelper.IsAllEquals());
+        }
+
+        [Fact]
+        public void NetworkHelper_validates_addresses_and_lists_macs()
+        {
+            Assert.True(NetworkHelper.IsAValidIPAddress("192.168.0.1"));
+            Assert.False(NetworkHelper.IsAValidIPAddress("192.168.0"));
+            Assert.True(NetworkHelper.ValidateEmailAddr("a.b@mail.example"));
+            Assert.False(NetworkHelper.ValidateEmailAddr("a@b@mail.example"));
+            Assert.False(NetworkHelper.ValidateEmailAddr("名@mail.example"));
+            Assert.True(NetworkHelper.IsLocalIP("LocalHost"));
+            Assert.True(NetworkHelper.IsLocalIP("127.0.0.2"));
+            Assert.Contains(NetworkHelper.GetMacAddresses(), m => m.Length == 12);
+        }
+
+        [Fact]
+        public void FileHelper_and_DirectoryHelper_measure_and_copy()
+        {
+            Assert.Equal("0 KB", FileHelper.GetFileSizeKB(0));
+            Assert.Equal("2 KB", FileHelper.GetFileSizeKB(1025));
+            Assert.Equal("2012-1-2 3:04", FileHelper.GetDateStr(new DateTime(2012, 1, 2, 3, 4, 5)));
+
+            string source = Path.Combine(_dir, "src");
+            Directory.CreateDirectory(Path.Combine(source, "sub"));
+            File.WriteAllBytes(Path.Combine(source, "a"), new byte[10]);
+            File.WriteAllBytes(Path.Combine(source, "sub", "b"), new byte[5]);
+            Assert.Equal(15, DirectoryHelper.GetDirSize(source));
+            DirectoryHelper.CopyDirectory(new DirectoryInfo(source), new DirectoryInfo(Path.Combine(_dir, "copy")));
+            Assert.Equal(15, DirectoryHelper.GetDirSize(Path.Combine(_dir, "copy")));
+        }
+
+        [Fact]
+        public void DiskHelper_finds_unused_letters_and_free_space()
+        {
+            string[] unused = DiskHelper.GetUnusedDrive();
+            Assert.Equal("Z:", unused[0]);
+            Assert.Equal("A:", unused[unused.Length - 1]);
+            Assert.True(DiskHelper.GetAvaliableFreeSpaceOfDrive(_dir) > 0);
+            Assert.Equal("D:", DiskHelper.GetDiskID("Data (D:)"));
+            Assert.Equal("D:", DiskHelper.GetDiskID("D:"));
+        }
+
+        [Fact]
+        public void ProgramHelper_names_the_folder_of_the_programs_own_files()
+        {
+            Assert.Equal(Path.GetDirectoryName(typeof(UtilTests).Assembly.Location), ProgramHelper.ProgramDirectory);
+        }
+
+        [Fact]
+        public void HardWareHelper_reports_free_memory()
+        {
+            Assert.True(HardWareHelper.GetFreeMemoryOfBytes() > 1024UL * 1024);
+        }
+
+        private class EnterTextBox : TextBoxEx
+        {
+            public void PressEnter()
+            {
+                OnKeyDown(new KeyEventArgs(Keys.Enter));
+            }
+        }
+
+        [Fact]
+        public void TextBoxEx_enter_moves_to_the_next_control_or_clicks_the_action_button()
+        {
+            using (var form = new Form())
+            {
+                var box = new EnterTextBox();
+                var next = new TextBox();
+                var button = new Button();
+                int clicks = 0;
+                button.Click += (s, e) => clicks++;
+                form.Controls.AddRange(new Control[] { box, next, button });
+                form.Show();
+                box.ActionButton = button;
+                box.PressEnter();
+                Assert.Equal(1, clicks);
+
+                box.NextControl = next;
+                box.Focus();
+                box.PressEnter();
+                Assert.Equal(1, clicks);
+                Assert.True(next.Focused);
+            }
+        }
+
+        [Fact]
+        public void FileListView_names_types_and_image_keys_from_the_extension()
+        {
+            var list = new FileListView();
+            Assert.Equal("PDF 文件", list.GetFileType("C:\\doc\\a.pdf"));
+            Assert.Equal("文件", list.GetFileType("README"));
+            Assert.Equal(".jpg", list.GetImageKeyByName("Photo.JPG"));
+            Assert.Equal(View.Details, list.View);
+        }
+    }
+}
