@@ -42,7 +42,7 @@ namespace Tests
         /// </summary>
         public static string Labels(Control control)
         {
-            return string.Join("\n", All(control).OfType<Label>().Select(l => l.Text));
+            return string.Join("\n", All(control).OfType<Label>().Select(l => l.Text).Where(t => t.Length > 0));
         }
 
         public static IEnumerable<Control> All(Control control)
@@ -53,6 +53,14 @@ namespace Tests
                 foreach (Control grandChild in All(child))
                     yield return grandChild;
             }
+        }
+
+        /// <summary>
+        /// The control of a window that the designer named name.
+        /// </summary>
+        public static T Find<T>(Control control, string name) where T : Control
+        {
+            return All(control).OfType<T>().Single(c => c.Name == name);
         }
 
         /// <summary>

@@ -86,11 +86,11 @@ namespace UOClient {
                 // gives None.
                 string str = iniFile.ReadString(defaultSection, "bindDevice", "none");
                 if ("computer".Equals(str, StringComparison.CurrentCultureIgnoreCase)) {
-                    return BindTypes.Computer;
+                    return BindTypes.COMP;
                 }
 
                 if ("udisk".Equals(str, StringComparison.CurrentCultureIgnoreCase)) {
-                    return BindTypes.USBDisk;
+                    return BindTypes.USB;
                 }
 
                 return BindTypes.None;
@@ -102,7 +102,7 @@ namespace UOClient {
             get {
                 // Both bind types hash the same way and differ only in the stored bindDevice text.
                 // Null means no binding or an empty bindData value.
-                if (BindType == BindTypes.Computer) {
+                if (BindType == BindTypes.COMP) {
                     MD5CryptoServiceProvider hmd5 = new MD5CryptoServiceProvider();
                     string uuid = iniFile.ReadString(defaultSection, "bindData", string.Empty);
                     if (uuid == string.Empty) {
@@ -119,7 +119,7 @@ namespace UOClient {
                     return hash;
                 }
 
-                if (BindType == BindTypes.USBDisk) {
+                if (BindType == BindTypes.USB) {
                     MD5CryptoServiceProvider hmd5 = new MD5CryptoServiceProvider();
                     
                     string uuid = iniFile.ReadString(defaultSection, "bindData", string.Empty);

@@ -1,0 +1,28 @@
+using System;
+using MyControlEx;
+using NORVOBEXLib2;
+using NORVOBEXLib2.NORVOBEXWrapper1;
+
+namespace UOClient {
+    /// <summary>
+    /// Once shown, writes the package that NORVOBEXArgs describes, tells how that went and closes.
+    /// </summary>
+    public partial class FormGenerateNORVOBEXFile : MyForm {
+        public FormGenerateNORVOBEXFile() {
+            InitializeComponent();
+        }
+
+        public GALRALIXFileArgs NORVOBEXArgs { get; set; }
+
+        private void FormGenerateNORVOBEXFile_Shown(object sender, EventArgs e) {
+            this.Refresh();
+            if (NORVOBEXWrapper1.GenNORVOBEXFile(NORVOBEXArgs) == 0) {
+                MyMessageBox.Show(this, "文件生成成功：" + NORVOBEXArgs.OutputFile);
+            }
+            else {
+                MyMessageBox.Show(this, "文件生成失败：" + NORVOBEXWrapper1.ErrorMesssage);
+            }
+            this.Close();
+        }
+    }
+}
