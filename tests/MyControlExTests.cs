@@ -8,20 +8,8 @@ using Xunit;
 
 namespace Tests
 {
-    public class MyControlExTests : IDisposable
+    public class MyControlExTests : TempFolderTests
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "controls-tests-" + Guid.NewGuid().ToString("N"));
-
-        public MyControlExTests()
-        {
-            Directory.CreateDirectory(_dir);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_dir, true);
-        }
-
         [Fact]
         public void MyForm_paints_the_purple_caption_and_the_gradient_background()
         {

@@ -13,20 +13,8 @@ using Xunit;
 
 namespace Tests
 {
-    public class NORVOBEXLib2Tests : IDisposable
+    public class NORVOBEXLib2Tests : TempFolderTests
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "lib-tests-" + Guid.NewGuid().ToString("N"));
-
-        public NORVOBEXLib2Tests()
-        {
-            Directory.CreateDirectory(_dir);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_dir, true);
-        }
-
         private string Write(string name, string text)
         {
             string path = Path.Combine(_dir, name);

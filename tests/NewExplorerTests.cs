@@ -19,16 +19,14 @@ namespace Tests
     /// The reader, with the protection driver's stand-in installed and a script that notes the
     /// file it is started on standing in for the documents' applications.
     /// </summary>
-    public class NewExplorerTests : IDisposable
+    public class NewExplorerTests : TempFolderTests
     {
         private const string AppPaths = @"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\pbrush.exe";
         private const string AdobeReader = @"Applications\AcroRD32.exe\shell\Read\command";
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "reader-tests-" + Guid.NewGuid().ToString("N"));
         private readonly string _started;
 
         public NewExplorerTests()
         {
-            Directory.CreateDirectory(_dir);
             // xunit's app domain names its base directory without the closing separator that a
             // program's has, so the temp folder is laid out as UReader.exe has it
             DirUtility.TMP_FILE_CACHE_DIR = util.ProgramHelper.ProgramDirectory + "/temp\\";
@@ -43,11 +41,11 @@ namespace Tests
                 key.SetValue("", "\"" + app + "\" \"%1\"");
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             Registry.LocalMachine.DeleteSubKeyTree(AppPaths);
             Registry.ClassesRoot.DeleteSubKeyTree(@"Applications\AcroRD32.exe");
-            Directory.Delete(_dir, true);
+            base.Dispose();
         }
 
         private string Package(GALRALIXFileArgs args, params string[] files)

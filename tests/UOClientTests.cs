@@ -18,20 +18,17 @@ namespace Tests
     /// UOClient's jobs, all from the classes behind the licence gate; no test writes a
     /// registration code.
     /// </summary>
-    public class UOClientTests : IDisposable
+    public class UOClientTests : TempFolderTests
     {
         private static readonly string UserDb = Path.Combine(ProgramHelper.ProgramDirectory, "user.db");
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "client-tests-" + Guid.NewGuid().ToString("N"));
-
         public UOClientTests()
         {
-            Directory.CreateDirectory(_dir);
             File.Delete(UserDb);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            Directory.Delete(_dir, true);
+            base.Dispose();
             File.Delete(UserDb);
         }
 

@@ -7,20 +7,8 @@ using Xunit;
 
 namespace Tests
 {
-    public class UtilTests : IDisposable
+    public class UtilTests : TempFolderTests
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "util-tests-" + Guid.NewGuid().ToString("N"));
-
-        public UtilTests()
-        {
-            Directory.CreateDirectory(_dir);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_dir, true);
-        }
-
         [Fact]
         public void PathHelper_resolves_dot_and_dotdot_against_the_current_path()
         {
