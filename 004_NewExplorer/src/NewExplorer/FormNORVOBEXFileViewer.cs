@@ -101,9 +101,11 @@ namespace NewExplorer
         /// </summary>
         private string Check(byte[] p)
         {
-            int count = p.Length < FixedHeaderLength ? 0 : (int)BitConverter.ToUInt32(p, 44);
-            int tables = FixedHeaderLength + 12 * count;
-            if (count < 0 || p.Length < tables + 16 || !MD5.Create().ComputeHash(p, 0, tables).SequenceEqual(p.Skip(tables).Take(16)))
+            long count = p.Length < FixedHeaderLength ? 0 : BitConverter.ToUInt32(p, 44);
+            if (p.Length < FixedHeaderLength + 12 * count + 16)
+                return "文件已被修改，无法打开";
+            int tables = FixedHeaderLength + 12 * (int)count;
+            if (!MD5.Create().ComputeHash(p, 0, tables).SequenceEqual(p.Skip(tables).Take(16)))
                 return "文件已被修改，无法打开";
 
             if (p[49] == 1)
