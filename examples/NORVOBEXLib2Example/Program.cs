@@ -2,6 +2,7 @@
 // password, a watermark, an owner, a week's reading window and three openings.
 //   mono NORVOBEXLib2Example.exe out.galralix a.pdf b.jpg
 using System;
+using System.IO;
 using System.Linq;
 using NORVOBEXLib2;
 using NORVOBEXLib2.NORVOBEXWrapper1;
@@ -17,8 +18,9 @@ static class Program
         }
         var options = new GALRALIXFileArgs
         {
-            OutputFile = args[0],
-            Files = args.Skip(1).ToArray(),
+            // the library takes relative paths from its own folder; here they are from the current one
+            OutputFile = Path.GetFullPath(args[0]),
+            Files = args.Skip(1).Select(Path.GetFullPath).ToArray(),
             HasPassword = true,
             Password = "123456",
             HasWaterMark = true,
