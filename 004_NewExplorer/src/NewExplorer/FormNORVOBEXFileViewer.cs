@@ -91,8 +91,7 @@ namespace NewExplorer
                 lbWaterMark.Text = "水印：" + HeaderText(106, 40);
             for (int i = 0; i < count; i++)
             {
-                string name = Encoding.Default.GetString(Plain(i), 0, FileInfos.MAX_FILEPATH_LENGTH);
-                lvDocs.AddItem(name.Substring(0, name.IndexOf('\0')), FileHelper.GetFileSizeKB(_lengths[i] - FileInfos.MAX_FILEPATH_LENGTH));
+                lvDocs.AddItem(DocumentName(Plain(i)), FileHelper.GetFileSizeKB(_lengths[i] - FileInfos.MAX_FILEPATH_LENGTH));
             }
         }
 
@@ -188,6 +187,15 @@ namespace NewExplorer
             return data;
         }
 
+        /// <summary>
+        /// The name stored in a document's first FileInfos.MAX_FILEPATH_LENGTH bytes.
+        /// </summary>
+        private static string DocumentName(byte[] plain)
+        {
+            string name = Encoding.Default.GetString(plain, 0, FileInfos.MAX_FILEPATH_LENGTH);
+            return name.Substring(0, name.IndexOf('\0'));
+        }
+
         internal void OpenDocument(int i)
         {
             var crc = new zssCrc32();
@@ -198,8 +206,7 @@ namespace NewExplorer
                 return;
             }
             byte[] data = Plain(i);
-            string name = Encoding.Default.GetString(data, 0, FileInfos.MAX_FILEPATH_LENGTH);
-            name = Path.GetFileName(name.Substring(0, name.IndexOf('\0')));
+            string name = Path.GetFileName(DocumentName(data));
             bool open;
             try
             {
