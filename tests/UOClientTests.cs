@@ -175,21 +175,18 @@ namespace Tests
             Assert.Equal("refused", seen.Last());
         }
 
-        [Fact]
-        public void Form1_then_FormGenerateNORVOBEXFile_write_the_package_with_the_chosen_options()
+        /// <summary>
+        /// Runs Form1 on a.pdf with the options that choose sets and output, then
+        /// FormGenerateNORVOBEXFile on what it gives; returns the message that shows.
+        /// </summary>
+        private string Generate(string output, Action<Form> choose)
         {
-            string pdf = Path.Combine(_dir, "a.pdf"), output = Path.Combine(_dir, "out.galralix");
+            string pdf = Path.Combine(_dir, "a.pdf");
             File.WriteAllText(pdf, "%PDF");
             var form1 = new Form1 { Files = new List<string> { pdf } };
             Ui.Answer(() => form1.ShowDialog(), form =>
             {
-                Ui.Find<CheckBox>(form, "ckPassword").Checked = true;
-                Ui.Find<TextBox>(form, "tbPassword").Text = "pw";
-                Ui.Find<CheckBox>(form, "ckWaterMark").Checked = true;
-                Ui.Find<TextBox>(form, "tbWaterMark").Text = "mark";
-                Ui.Find<CheckBox>(form, "ckOpenNumber").Checked = true;
-                Ui.Find<NumericUpDown>(form, "nudOpenNumber").Value = 4;
-                Ui.Find<TextBox>(form, "tbOwner").Text = "owner";
+                choose(form);
                 Ui.Find<TextBox>(form, "tbOutput").Text = output;
                 Ui.Button(form, "生成").PerformClick();
             });
@@ -203,6 +200,23 @@ namespace Tests
                 message = Ui.Labels(form);
                 Ui.Button(form, "确定").PerformClick();
             });
+            return message;
+        }
+
+        [Fact]
+        public void Form1_then_FormGenerateNORVOBEXFile_write_the_package_with_the_chosen_options()
+        {
+            string output = Path.Combine(_dir, "out.galralix");
+            string message = Generate(output, form =>
+            {
+                Ui.Find<CheckBox>(form, "ckPassword").Checked = true;
+                Ui.Find<TextBox>(form, "tbPassword").Text = "pw";
+                Ui.Find<CheckBox>(form, "ckWaterMark").Checked = true;
+                Ui.Find<TextBox>(form, "tbWaterMark").Text = "mark";
+                Ui.Find<CheckBox>(form, "ckOpenNumber").Checked = true;
+                Ui.Find<NumericUpDown>(form, "nudOpenNumber").Value = 4;
+                Ui.Find<TextBox>(form, "tbOwner").Text = "owner";
+            });
             Assert.Equal("文件生成成功：" + output, message);
             byte[] p = File.ReadAllBytes(output);
             Assert.Equal(new byte[] { 19, 0, 0, 1, 1, 1 }, p.Skip(48).Take(6));
@@ -211,6 +225,12 @@ namespace Tests
             Assert.Equal("mark", Encoding.Default.GetString(p, 106, 40).TrimEnd('\0'));
             Assert.Equal("owner", Encoding.Default.GetString(p, 146, 50).TrimEnd('\0'));
             Assert.Equal(1, p[196]);
+
+            // with 压缩 only the .zip is left, and the message names it
+            string zipped = Path.Combine(_dir, "zipped.galralix"), zip = _dir + "\\zipped.zip";
+            Assert.Equal("文件生成成功：" + zip, Generate(zipped, form => Ui.Find<CheckBox>(form, "ckZip").Checked = true));
+            Assert.True(File.Exists(zip));
+            Assert.False(File.Exists(zipped));
         }
 
         [Fact]

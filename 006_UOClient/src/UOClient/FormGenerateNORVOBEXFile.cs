@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using MyControlEx;
 using NORVOBEXLib2;
 using NORVOBEXLib2.NORVOBEXWrapper1;
@@ -17,7 +18,8 @@ namespace UOClient {
         private void FormGenerateNORVOBEXFile_Shown(object sender, EventArgs e) {
             this.Refresh();
             if (NORVOBEXWrapper1.GenNORVOBEXFile(NORVOBEXArgs) == 0) {
-                MyMessageBox.Show(this, "文件生成成功：" + NORVOBEXArgs.OutputFile);
+                String written = NORVOBEXArgs.NeedZiped ? Path.GetDirectoryName(NORVOBEXArgs.OutputFile) + "\\" + Path.GetFileNameWithoutExtension(NORVOBEXArgs.OutputFile) + ".zip" : NORVOBEXArgs.OutputFile;
+                MyMessageBox.Show(this, "文件生成成功：" + written);
             }
             else {
                 MyMessageBox.Show(this, "文件生成失败：" + NORVOBEXWrapper1.ErrorMesssage);
