@@ -158,6 +158,7 @@ namespace Tests
             Assert.Equal(1, listed);
 
             string locked = Package(new GALRALIXFileArgs { HasPassword = true, Password = "pw" }, "a.pdf");
+            Assert.Equal(new[] { "请输入阅读密码后重新打开" }, Open(locked, "", out listed));
             Assert.Equal(new[] { "阅读密码错误，请输入正确的阅读密码后重新打开" }, Open(locked, "wrong", out listed));
             Assert.Empty(Open(locked, "pw", out listed));
             Assert.Equal(1, listed);

@@ -118,7 +118,7 @@ namespace NewExplorer
             if ((p[50] & 1) != 0 && !UsbSerials().Any(serial => BindHash(serial).SequenceEqual(Slice(58, 16))))
                 return "该文件只能在指定的U盘上阅读";
             if (p[51] == 1 && !MD5.Create().ComputeHash(Encoding.Default.GetBytes(tbPassword.Text)).SequenceEqual(Slice(90, 16)))
-                return "阅读密码错误，请输入正确的阅读密码后重新打开";
+                return tbPassword.Text.Length == 0 ? "请输入阅读密码后重新打开" : "阅读密码错误，请输入正确的阅读密码后重新打开";
             if (p[53] == 1)
             {
                 // the openings used are kept under the header's MD5
