@@ -91,7 +91,7 @@ namespace NewExplorer
                 lbWaterMark.Text = "水印：" + HeaderText(106, 40);
             for (int i = 0; i < count; i++)
             {
-                lvDocs.AddItem(DocumentName(Plain(i)), FileHelper.GetFileSizeKB(_lengths[i] - FileInfos.MAX_FILEPATH_LENGTH));
+                lvDocs.AddItem(DocumentName(Plain(i, FileInfos.MAX_FILEPATH_LENGTH)), FileHelper.GetFileSizeKB(_lengths[i] - FileInfos.MAX_FILEPATH_LENGTH));
             }
         }
 
@@ -177,11 +177,12 @@ namespace NewExplorer
         }
 
         /// <summary>
-        /// Document i with the XOR of the stored keys undone: its name, then its bytes.
+        /// The first length bytes of document i with the XOR of the stored keys undone: its name,
+        /// then its bytes.
         /// </summary>
-        private byte[] Plain(int i)
+        private byte[] Plain(int i, int length)
         {
-            byte[] data = Slice((int)_offsets[i], (int)_lengths[i]);
+            byte[] data = Slice((int)_offsets[i], length);
             for (int j = 0; j < data.Length; j++)
                 data[j] ^= _keys[j % 19];
             return data;
@@ -205,7 +206,7 @@ namespace NewExplorer
                 MyMessageBox.Show(this, "文档已损坏，无法打开");
                 return;
             }
-            byte[] data = Plain(i);
+            byte[] data = Plain(i, (int)_lengths[i]);
             string name = Path.GetFileName(DocumentName(data));
             bool open;
             try
