@@ -674,6 +674,12 @@ namespace NORVOBEXLib2
 
     public class NetWorkTime
     {
+        /// <summary>
+        /// When set, Now reads the time from this daytime server only, in place of the NIST list
+        /// and port 13.
+        /// </summary>
+        public static System.Net.IPEndPoint TIME_SERVER = null;
+
         public static System.DateTime Now
         {
             get
@@ -711,15 +717,15 @@ namespace NORVOBEXLib2
                     strArray[12, 1] = "207.200.81.113";
                     strArray[13, 0] = "nist1.aol-va.truetime.com";
                     strArray[13, 1] = "64.236.96.53";
-                    int port = 13;
+                    int port = TIME_SERVER == null ? 13 : TIME_SERVER.Port;
                     string hostAddress;
                     byte[] buffer = new byte[1024];
                     int avaliableLength = 0;
                     System.Net.Sockets.TcpClient tc = null;
                     string strData = "";
-                    for (int i = 0; i < 13; i++)
+                    for (int i = 0; i < (TIME_SERVER == null ? 13 : 1); i++)
                     {
-                        hostAddress = strArray[numArray[i], 1];
+                        hostAddress = TIME_SERVER == null ? strArray[numArray[i], 1] : TIME_SERVER.Address.ToString();
                         try
                         {
                             tc = new System.Net.Sockets.TcpClient();

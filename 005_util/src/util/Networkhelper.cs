@@ -11,6 +11,12 @@ namespace util
 {
     public class NetworkHelper
     {
+        /// <summary>
+        /// When set, GetCurrentTime reads the time from this daytime server only, in place of the
+        /// NIST list and port 13.
+        /// </summary>
+        public static IPEndPoint TIME_SERVER = null;
+
         public static bool IsAValidIPAddress(string str)
         {
             string ip_pattern = @"^\d{1,3}\.\d{1,3}\.\d{1,3}\.\d{1,3}$";
@@ -164,16 +170,16 @@ namespace util
                 TimeServers[13, 1] = "64.236.96.53";
 
                 // Port 13 is the daytime service, which sends one line of text and then closes.
-                int Port = 13;
+                int Port = TIME_SERVER == null ? 13 : TIME_SERVER.Port;
                 string NIST;
                 Byte[] rawdatetime = new Byte[1024];
                 int bytes = 0;
                 TcpClient Sck = null;
                 string TimeString = "";
 
-                for (int i = 0; i < 13; ++i)//connect servers
+                for (int i = 0; i < (TIME_SERVER == null ? 13 : 1); ++i)//connect servers
                 {
-                    NIST = TimeServers[IPs[i], 1];
+                    NIST = TIME_SERVER == null ? TimeServers[IPs[i], 1] : TIME_SERVER.Address.ToString();
                     try
                     {
                         Console.WriteLine("[DEBUG]Getting time from {0}", NIST);
