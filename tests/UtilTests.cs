@@ -1,5 +1,9 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using System.Windows.Forms;
 using util;
 using util.wfUtil;
@@ -86,6 +90,51 @@ namespace Tests
             Assert.True(NetworkHelper.IsLocalIP("LocalHost"));
             Assert.True(NetworkHelper.IsLocalIP("127.0.0.2"));
             Assert.Contains(NetworkHelper.GetMacAddresses(), m => m.Length == 12);
+        }
+
+        /// <summary>
+        /// GetCurrentTime from the daytime server at port on this machine, read under zh-CN, the
+        /// culture of the product's users.
+        /// </summary>
+        private static DateTime GetCurrentTime(int port)
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("zh-CN");
+            NetworkHelper.TIME_SERVER = new IPEndPoint(IPAddress.Loopback, port);
+            try
+            {
+                return NetworkHelper.GetCurrentTime();
+            }
+            finally
+            {
+                NetworkHelper.TIME_SERVER = null;
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void NetworkHelper_GetCurrentTime_reads_the_local_time_from_the_daytime_server()
+        {
+            TcpListener server = TimeServer.StandIn.Start(0);
+            try
+            {
+                DateTime now = GetCurrentTime(((IPEndPoint)server.LocalEndpoint).Port);
+                Assert.InRange(now, DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void NetworkHelper_GetCurrentTime_gives_MinValue_when_no_server_answers()
+        {
+            var unused = new TcpListener(IPAddress.Loopback, 0);
+            unused.Start();
+            int port = ((IPEndPoint)unused.LocalEndpoint).Port;
+            unused.Stop();
+            Assert.Equal(DateTime.MinValue, GetCurrentTime(port));
         }
 
         [Fact]
