@@ -44,7 +44,7 @@ namespace TimeServer
                 {
                     return;
                 }
-                catch (ObjectDisposedException)
+                catch (InvalidOperationException)
                 {
                     return;
                 }
