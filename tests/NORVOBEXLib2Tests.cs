@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
-using System.Threading;
 using ICSharpCode.SharpZipLib.Zip;
 using NORVOBEXLib2;
 using NORVOBEXLib2.NORVOBEXWrapper1;
@@ -149,49 +145,17 @@ namespace Tests
             }
         }
 
-        /// <summary>
-        /// NetWorkTime.Now from the daytime server at port on this machine, read under zh-CN, the
-        /// culture of the product's users.
-        /// </summary>
-        private static DateTime NetWorkTimeNow(int port)
-        {
-            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("zh-CN");
-            NetWorkTime.TIME_SERVER = new IPEndPoint(IPAddress.Loopback, port);
-            try
-            {
-                return NetWorkTime.Now;
-            }
-            finally
-            {
-                NetWorkTime.TIME_SERVER = null;
-                Thread.CurrentThread.CurrentCulture = culture;
-            }
-        }
-
         [Fact]
         public void NetWorkTime_reads_the_local_time_from_the_daytime_server()
         {
-            TcpListener server = TimeServer.StandIn.Start(0);
-            try
-            {
-                DateTime now = NetWorkTimeNow(((IPEndPoint)server.LocalEndpoint).Port);
-                Assert.InRange(now, DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
-            }
-            finally
-            {
-                server.Stop();
-            }
+            DateTime now = UtilTests.ReadTimeFromStandIn(server => NetWorkTime.TIME_SERVER = server, () => NetWorkTime.Now);
+            Assert.InRange(now, DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
         }
 
         [Fact]
         public void NetWorkTime_falls_back_to_2012_01_02_when_no_server_answers()
         {
-            var unused = new TcpListener(IPAddress.Loopback, 0);
-            unused.Start();
-            int port = ((IPEndPoint)unused.LocalEndpoint).Port;
-            unused.Stop();
-            Assert.Equal(new DateTime(2012, 1, 2), NetWorkTimeNow(port));
+            Assert.Equal(new DateTime(2012, 1, 2), UtilTests.ReadTimeWithNothingListening(server => NetWorkTime.TIME_SERVER = server, () => NetWorkTime.Now));
         }
 
         [Fact]

@@ -93,33 +93,34 @@ namespace Tests
         }
 
         /// <summary>
-        /// GetCurrentTime from the daytime server at port on this machine, read under zh-CN, the
-        /// culture of the product's users.
+        /// read() under zh-CN, the culture of the product's users, while point() has aimed a time
+        /// reader's TIME_SERVER setting at port on this machine; both are put back afterwards.
         /// </summary>
-        private static DateTime GetCurrentTime(int port)
+        private static DateTime ReadTime(int port, Action<IPEndPoint> point, Func<DateTime> read)
         {
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = new CultureInfo("zh-CN");
-            NetworkHelper.TIME_SERVER = new IPEndPoint(IPAddress.Loopback, port);
+            point(new IPEndPoint(IPAddress.Loopback, port));
             try
             {
-                return NetworkHelper.GetCurrentTime();
+                return read();
             }
             finally
             {
-                NetworkHelper.TIME_SERVER = null;
+                point(null);
                 Thread.CurrentThread.CurrentCulture = culture;
             }
         }
 
-        [Fact]
-        public void NetworkHelper_GetCurrentTime_reads_the_local_time_from_the_daytime_server()
+        /// <summary>
+        /// The time a reader gets from the daytime server stand-in, started on a free port.
+        /// </summary>
+        internal static DateTime ReadTimeFromStandIn(Action<IPEndPoint> point, Func<DateTime> read)
         {
             TcpListener server = TimeServer.StandIn.Start(0);
             try
             {
-                DateTime now = GetCurrentTime(((IPEndPoint)server.LocalEndpoint).Port);
-                Assert.InRange(now, DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
+                return ReadTime(((IPEndPoint)server.LocalEndpoint).Port, point, read);
             }
             finally
             {
@@ -127,14 +128,29 @@ namespace Tests
             }
         }
 
-        [Fact]
-        public void NetworkHelper_GetCurrentTime_gives_MinValue_when_no_server_answers()
+        /// <summary>
+        /// The time a reader gets when its setting points at a local port where nothing listens.
+        /// </summary>
+        internal static DateTime ReadTimeWithNothingListening(Action<IPEndPoint> point, Func<DateTime> read)
         {
             var unused = new TcpListener(IPAddress.Loopback, 0);
             unused.Start();
             int port = ((IPEndPoint)unused.LocalEndpoint).Port;
             unused.Stop();
-            Assert.Equal(DateTime.MinValue, GetCurrentTime(port));
+            return ReadTime(port, point, read);
+        }
+
+        [Fact]
+        public void NetworkHelper_GetCurrentTime_reads_the_local_time_from_the_daytime_server()
+        {
+            DateTime now = ReadTimeFromStandIn(server => NetworkHelper.TIME_SERVER = server, NetworkHelper.GetCurrentTime);
+            Assert.InRange(now, DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
+        }
+
+        [Fact]
+        public void NetworkHelper_GetCurrentTime_gives_MinValue_when_no_server_answers()
+        {
+            Assert.Equal(DateTime.MinValue, ReadTimeWithNothingListening(server => NetworkHelper.TIME_SERVER = server, NetworkHelper.GetCurrentTime));
         }
 
         [Fact]
