@@ -62,6 +62,16 @@ namespace Tests
             Assert.Equal(DialogResult.Abort, Click(MessageBoxButtons.AbortRetryIgnore, "终止", out shown));
             Assert.Equal(DialogResult.Retry, Click(MessageBoxButtons.AbortRetryIgnore, "重试", out shown));
             Assert.Equal(DialogResult.Ignore, Click(MessageBoxButtons.AbortRetryIgnore, "忽略", out shown));
+
+            // a message of five lines grows the box and ends above its buttons
+            int textBottom = 0, buttonTop = 0;
+            Ui.Answer(() => MyMessageBox.Show(null, "1\n2\n3\n4\n5", "标题", MessageBoxButtons.OK, MessageBoxIcon.None), form =>
+            {
+                textBottom = Ui.All(form).OfType<Label>().Single(l => l.Text.StartsWith("1")).Bottom;
+                buttonTop = Ui.Button(form, "确定").Top;
+                Ui.Button(form, "确定").PerformClick();
+            });
+            Assert.True(textBottom < buttonTop, textBottom + " >= " + buttonTop);
         }
 
         [Fact]

@@ -199,8 +199,9 @@ namespace MyControlEx
 
             // 高度
             int h = labelMsg.Height > labelIcon.Height ? labelMsg.Height : labelIcon.Height;
-            // The height is the taller of text and icon plus 43 px for the caption and button row.
-            int height = h + 43;
+            // The bottom-anchored buttons move with the height, which grows until the taller of text
+            // and icon ends 12 px above their top.
+            int height = Height + h + 12 - (button1.Top - labelMsg.Top);
             if (Height < height)
             {
                 Height = height;
@@ -281,8 +282,8 @@ namespace MyControlEx
             // Parent为空设置窗口显示的位置为屏幕中心
             if (this.Parent == null)
             {
-                // Without a parent control, the window centers on the screen instead of over its
-                // owner.
+                // A form has no parent control, so the window centers on the screen; Show centers
+                // it over an owner it is given.
                 this.StartPosition = FormStartPosition.CenterScreen;
             }
         }
@@ -310,19 +311,22 @@ namespace MyControlEx
                 return (DialogResult)control.Invoke(d, new object[] { owner, text, caption, buttons, icon });
             }
 
-            MyMessageBox ex = new MyMessageBox(text, caption, buttons, icon);
-
-            if (owner != null)
+            using (MyMessageBox ex = new MyMessageBox(text, caption, buttons, icon))
             {
-                ex.ShowDialog(owner);
-            }
-            else
-            {
-                ex.ShowDialog();
-            }
+                if (owner != null)
+                {
+                    // the constructor, which knows no owner, centered the box on the screen
+                    ex.StartPosition = FormStartPosition.CenterParent;
+                    ex.ShowDialog(owner);
+                }
+                else
+                {
+                    ex.ShowDialog();
+                }
 
-            // Closing from the title bar leaves Cancel as the result.
-            return ex.DialogResult;
+                // Closing from the title bar leaves Cancel as the result.
+                return ex.DialogResult;
+            }
         }
 
         /// <summary>
