@@ -38,13 +38,13 @@ namespace Tests
         [Fact]
         public void GenNORVOBEXFile_writes_each_option_into_the_header_and_each_document_after_it()
         {
-            string pdf = Write("a.pdf", "%PDF-1.4 first"), jpg = Write("b.jpg", "second document");
+            string pdf = Write("a.pdf", "%PDF-1.4 first"), empty = Write("c.doc", ""), jpg = Write("b.jpg", "second document");
             var start = new DateTime(2020, 1, 2, 3, 4, 0);
             var till = new DateTime(2030, 5, 6, 7, 8, 0);
             var args = new GALRALIXFileArgs
             {
                 OutputFile = Path.Combine(_dir, "out.galralix"),
-                Files = new[] { pdf, jpg },
+                Files = new[] { pdf, empty, jpg },
                 HasDateTimeLimit = true, StartTime = start, TillTime = till,
                 ComputerMac = "001122334455", UsbSerialNumber = "USB123",
                 HasPassword = true, Password = "pw",
@@ -58,7 +58,7 @@ namespace Tests
             byte[] p = File.ReadAllBytes(args.OutputFile);
             int[] times = Enumerable.Range(0, 10).Select(i => BitConverter.ToInt32(p, 4 + 4 * i)).ToArray();
             Assert.Equal(new[] { 2020, 1, 2, 3, 4, 2030, 5, 6, 7, 8 }, times);
-            Assert.Equal(2u, BitConverter.ToUInt32(p, 44));
+            Assert.Equal(3u, BitConverter.ToUInt32(p, 44));
             Assert.Equal(new byte[] { 19, 1, 3, 1, 1, 1 }, Slice(p, 48, 6));
             Assert.Equal(5, BitConverter.ToInt32(p, 54));
             Assert.Equal(BindHash("USB123"), Slice(p, 58, 16));
@@ -69,9 +69,9 @@ namespace Tests
             Assert.Equal(new byte[] { 1, 1 }, Slice(p, 196, 2));
 
             byte[] keys = Slice(p, 212, 20);
-            int table = 232, count = 2;
+            int table = 232, count = 3;
             Assert.Equal(MD5.Create().ComputeHash(p, 0, table + 12 * count), Slice(p, table + 12 * count, 16));
-            string[] files = { pdf, jpg };
+            string[] files = { pdf, empty, jpg };
             for (int i = 0; i < count; i++)
             {
                 int offset = (int)BitConverter.ToUInt32(p, table + 4 * i);
@@ -139,6 +139,7 @@ namespace Tests
                 };
                 Assert.Equal(0, NORVOBEXWrapper1.GenNORVOBEXFile(args));
                 smtp.Dispose();
+                Assert.True(smtp.Secured);
                 Assert.Equal(new[] { "one@mail.example", "two@mail.example" }, smtp.Recipients);
                 Assert.Contains("out.zip", smtp.Data);
                 Assert.True(File.Exists(Path.Combine(_dir, "out.zip")));
@@ -177,7 +178,7 @@ namespace Tests
             string path = Path.Combine(_dir, "data.ini");
             File.WriteAllText(path, "[OPTIONS]\npassword=old\n");
             var options = new NORVOBEXArgsFile(path);
-            Assert.Equal("", options.Password);
+            Assert.Equal("old", options.Password);
             Assert.Equal(0, options.OpenTimes);
             Assert.Equal(new DateTime(0), options.StartTime);
             Assert.Equal(BindTypes.None, options.BindType);

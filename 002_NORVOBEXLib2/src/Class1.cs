@@ -311,30 +311,23 @@ namespace NORVOBEXLib2
                     Array.Copy(filename, target_srcfile, filename.Length);
 
                     // 写入每个文件内容
-                    if (flvFs.Length == 0)
+                    byte[] flv_file_data = flvBr.ReadBytes((int)flvFs.Length);
+
+                    Array.Copy(flv_file_data, 0, /* begin position of the source array */
+                                             target_srcfile, (int)FILE_HEADER_LENGTH, /* begin position of the target array */
+                                             flvFs.Length);
+                    for (int j = 0; j < file_lengths[docCounter]; j++)
                     {
-                        crc_codes[docCounter] = 0; // the crc code will be zero if the file is nothing
+                        target_srcfile[j] ^= keys[j % 19];
                     }
-                    else
-                    {
-                        byte[] flv_file_data = flvBr.ReadBytes((int)flvFs.Length);
 
-                        Array.Copy(flv_file_data, 0, /* begin position of the source array */
-                                                 target_srcfile, (int)FILE_HEADER_LENGTH, /* begin position of the target array */
-                                                 flvFs.Length);
-                        for (int j = 0; j < file_lengths[docCounter]; j++)
-                        {
-                            target_srcfile[j] ^= keys[j % 19];
-                        }
+                    zssCrc32 crc = new zssCrc32();
+                    crc.Crc(target_srcfile);
 
-                        zssCrc32 crc = new zssCrc32();
-                        crc.Crc(target_srcfile);
+                    crc_codes[docCounter] = crc.crc;
+                    fileOffset += file_lengths[docCounter];
 
-                        crc_codes[docCounter] = crc.crc;
-                        fileOffset += file_lengths[docCounter];
-
-                        dataBw.Write(target_srcfile);
-                    }
+                    dataBw.Write(target_srcfile);
 
                     flvBr.Close();
                     flvFs.Close();
@@ -605,6 +598,7 @@ namespace NORVOBEXLib2
             SmtpClient sc = new SmtpClient(this.SmtpHost, this.SmtpPort);
             sc.UseDefaultCredentials = false;
             sc.DeliveryMethod = SmtpDeliveryMethod.Network;
+            sc.EnableSsl = true;
             sc.Credentials = new System.Net.NetworkCredential(this.SmtpUsername, SmtpPassword);
 
             if (ufa.MailReceivers.Count < 1)
@@ -627,9 +621,13 @@ namespace NORVOBEXLib2
             mm.SubjectEncoding = System.Text.Encoding.UTF8; // 防止乱码
             mm.Body = MailBody;
             mm.BodyEncoding = System.Text.Encoding.UTF8; // 防止乱码
-            mm.IsBodyHtml = true;
+            mm.IsBodyHtml = false;
             mm.Priority = System.Net.Mail.MailPriority.High;
-            sc.Send(mm);
+            using (sc)
+            using (mm)
+            {
+                sc.Send(mm);
+            }
         }
 
         #endregion
@@ -743,6 +741,8 @@ namespace NORVOBEXLib2
                         catch (System.Exception ex)
                         {
                             System.Console.WriteLine("[DEBUG][EXCEPTION]" + ex.Message);
+                            if (tc != null)
+                                tc.Close();
                         }
                     }
                     char[] separator = new char[] { ' ' };

@@ -255,28 +255,21 @@ namespace NORVOBEXLib2
                     Byte[] temp_buf = new byte[fileRealLength[fileIndex]];
                     byte[] flleNameBytes = Encoding.Default.GetBytes(fileName);
                     Array.Copy(flleNameBytes, temp_buf, flleNameBytes.Length);
-                    if (appFileStream.Length == 0)
+                    byte[] buf = appFileBinaryReader.ReadBytes((int)appFileStream.Length);
+                    Array.Copy(buf, 0, temp_buf, FILE_HEADER_LENGTH, appFileStream.Length);
+
+                    for (int j = 0; j < fileRealLength[fileIndex]; j++)
                     {
-                        fileCrc32[fileIndex] = 0;
+                        temp_buf[j] = (byte)(temp_buf[j] ^ keys[j % (20 - 1)]);
                     }
-                    else
-                    {
-                        byte[] buf = appFileBinaryReader.ReadBytes((int)appFileStream.Length);
-                        Array.Copy(buf, 0, temp_buf, FILE_HEADER_LENGTH, appFileStream.Length);
 
-                        for (int j = 0; j < fileRealLength[fileIndex]; j++)
-                        {
-                            temp_buf[j] = (byte)(temp_buf[j] ^ keys[j % (20 - 1)]);
-                        }
+                    zssCrc32 crc32Writer = new zssCrc32();
+                    crc32Writer.Crc(temp_buf);
+                    fileCrc32[fileIndex] = crc32Writer.crc;
 
-                        zssCrc32 crc32Writer = new zssCrc32();
-                        crc32Writer.Crc(temp_buf);
-                        fileCrc32[fileIndex] = crc32Writer.crc;
+                    file_start_address += fileRealLength[fileIndex];
 
-                        file_start_address += fileRealLength[fileIndex];
-
-                        tmp_files_bWriter.Write(temp_buf);
-                    }
+                    tmp_files_bWriter.Write(temp_buf);
                     appFileBinaryReader.Close();
                     appFileStream.Close();
                 }
@@ -339,6 +332,7 @@ namespace NORVOBEXLib2
                 des_file_stream.Write(filebytes, 0, maxlen);
             }
             tmpstream.Close();
+            File.Delete(tmp_file);
 
             /// -end------------copy the files-------------------
 
@@ -508,6 +502,7 @@ namespace NORVOBEXLib2
             SmtpClient client = new SmtpClient(SmtpHost, SmtpPort);//邮件服务器，端口号
             client.UseDefaultCredentials = false;
             client.DeliveryMethod = SmtpDeliveryMethod.Network;
+            client.EnableSsl = true;
             client.Credentials = new NetworkCredential(SmtpUsername, SmtpPassword);
 
             if (args.MailReceivers.Count < 1)
@@ -528,10 +523,14 @@ namespace NORVOBEXLib2
             message.SubjectEncoding = Encoding.UTF8;
             message.Body = MailBody;
             message.BodyEncoding = Encoding.UTF8;
-            message.IsBodyHtml = true;
+            message.IsBodyHtml = false;
             message.Priority = MailPriority.High;
 
-            client.Send(message);
+            using (client)
+            using (message)
+            {
+                client.Send(message);
+            }
         }
 
         public void CloseFile()

@@ -37,12 +37,10 @@ namespace NORVOBEXLib2
         public NORVOBEXArgsFile()
         {
             IniFilePath = DefaultIniFilePath;
-            Remove();
         }
         public NORVOBEXArgsFile(String filePath)
         {
             IniFilePath = filePath;
-            Remove();
          }
 
         public void Remove() 

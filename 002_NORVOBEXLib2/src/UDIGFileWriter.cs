@@ -367,24 +367,17 @@ namespace NORVOBEXLib2
 					var buffer = new byte[lengths[index]];
 					byte[] nameBytes = Encoding.Default.GetBytes(fileName);
 					Array.Copy(nameBytes, buffer, nameBytes.Length);
-					if (input.Length == 0L)
+					var content = binaryReader.ReadBytes((int)input.Length);
+					Array.Copy(content, 0L, buffer, FILE_HEADER_LENGTH, input.Length);
+					for (var i = 0; i < (long)lengths[index]; i++)
 					{
-						crcs[index] = 0u;
+						buffer[i] ^= keys[i % 19];
 					}
-					else
-					{
-						var content = binaryReader.ReadBytes((int)input.Length);
-						Array.Copy(content, 0L, buffer, FILE_HEADER_LENGTH, input.Length);
-						for (var i = 0; i < (long)lengths[index]; i++)
-						{
-							buffer[i] ^= keys[i % 19];
-						}
-						var zssCrc = new zssCrc32();
-						zssCrc.Crc(buffer);
-						crcs[index] = zssCrc.crc;
-						offset += lengths[index];
-						jpgWriter.Write(buffer);
-					}
+					var zssCrc = new zssCrc32();
+					zssCrc.Crc(buffer);
+					crcs[index] = zssCrc.crc;
+					offset += lengths[index];
+					jpgWriter.Write(buffer);
 					binaryReader.Close();
 					input.Close();
 				}
@@ -466,6 +459,7 @@ namespace NORVOBEXLib2
 				var smtpClient = new SmtpClient(SmtpHost, SmtpPort);
 				smtpClient.UseDefaultCredentials = false;
 				smtpClient.DeliveryMethod = SmtpDeliveryMethod.Network;
+				smtpClient.EnableSsl = true;
 				smtpClient.Credentials = new System.Net.NetworkCredential(SmtpUsername, SmtpPassword);
 				if (ufa.MailReceivers.Count < 1)
 				{
@@ -484,9 +478,13 @@ namespace NORVOBEXLib2
 				mailMessage.SubjectEncoding = Encoding.UTF8;
 				mailMessage.Body = MailBody;
 				mailMessage.BodyEncoding = Encoding.UTF8;
-				mailMessage.IsBodyHtml = true;
+				mailMessage.IsBodyHtml = false;
 				mailMessage.Priority = MailPriority.High;
-				smtpClient.Send(mailMessage);
+				using (smtpClient)
+				using (mailMessage)
+				{
+					smtpClient.Send(mailMessage);
+				}
 			}
 		}
 
