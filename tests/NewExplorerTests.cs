@@ -22,6 +22,7 @@ namespace Tests
     public class NewExplorerTests : TempFolderTests
     {
         private const string AppPaths = @"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\pbrush.exe";
+        private const string WordPaths = @"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\Winword.exe";
         private const string AdobeReader = @"Applications\AcroRD32.exe\shell\Read\command";
         private readonly string _started;
 
@@ -37,6 +38,8 @@ namespace Tests
             System.Diagnostics.Process.Start("chmod", "+x " + app).WaitForExit();
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(AppPaths))
                 key.SetValue("", app);
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(WordPaths))
+                key.SetValue("", app);
             using (RegistryKey key = Registry.ClassesRoot.CreateSubKey(AdobeReader))
                 key.SetValue("", "\"" + app + "\" \"%1\"");
         }
@@ -44,6 +47,7 @@ namespace Tests
         public override void Dispose()
         {
             Registry.LocalMachine.DeleteSubKeyTree(AppPaths);
+            Registry.LocalMachine.DeleteSubKeyTree(WordPaths);
             Registry.ClassesRoot.DeleteSubKeyTree(@"Applications\AcroRD32.exe");
             base.Dispose();
         }
@@ -71,7 +75,7 @@ namespace Tests
         [Fact]
         public void UReader_lists_the_package_it_is_started_with_and_opens_each_document_in_its_application()
         {
-            string package = Package(new GALRALIXFileArgs { OwerSign = "owner", HasWaterMark = true, WaterMark = "mark" }, "a.pdf", "b.jpg");
+            string package = Package(new GALRALIXFileArgs { OwerSign = "owner", HasWaterMark = true, WaterMark = "mark" }, "a.pdf", "b.jpg", "c.doc");
             var names = new List<string>();
             string labels = null;
             string[] started = null, contents = null;
@@ -87,17 +91,17 @@ namespace Tests
                     Ui.Button(form, "打开").PerformClick();
                     docs.Items[i].Selected = false;
                 }
-                for (int wait = 0; wait < 50 && (!File.Exists(_started) || File.ReadAllLines(_started).Length < 2); wait++)
+                for (int wait = 0; wait < 50 && (!File.Exists(_started) || File.ReadAllLines(_started).Length < 3); wait++)
                     System.Threading.Thread.Sleep(100);
                 started = File.ReadAllLines(_started);
                 contents = started.Select(f => File.ReadAllText(f)).ToArray();
                 form.Close();
             });
-            Assert.Equal(new[] { "a.pdf", "b.jpg" }, names);
+            Assert.Equal(new[] { "a.pdf", "b.jpg", "c.doc" }, names);
             Assert.Contains("所有者：owner", labels);
             Assert.Contains("水印：mark", labels);
-            Assert.Equal(new[] { "a.pdf", "b.jpg" }, started.Select(Path.GetFileName));
-            Assert.Equal(new[] { "content of a.pdf", "content of b.jpg" }, contents);
+            Assert.Equal(new[] { "a.pdf", "b.jpg", "c.doc" }, started.Select(Path.GetFileName));
+            Assert.Equal(new[] { "content of a.pdf", "content of b.jpg", "content of c.doc" }, contents);
             Assert.False(Directory.Exists(DirUtility.TMP_FILE_CACHE_DIR));
         }
 

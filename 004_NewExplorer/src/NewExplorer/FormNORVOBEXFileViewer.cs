@@ -213,9 +213,10 @@ namespace NewExplorer
             {
                 open = FileUtility.IsFileOpen(name);
             }
-            catch (DllNotFoundException)
+            catch (TypeLoadException)
             {
-                // no user32 on this machine: no window of an office application can be open
+                // no user32, or none with FindWindow, on this machine: no window of an office
+                // application can be open
                 open = false;
             }
             if (open)
