@@ -174,6 +174,28 @@ namespace Tests
         }
 
         [Fact]
+        public void AddNewFile_registers_a_file_type_whose_class_key_exists_already()
+        {
+            Registry.ClassesRoot.CreateSubKey("UReader.Test").Close();
+            try
+            {
+                NewExplorer.FileUtility.AddNewFile(".utest", "/opt/UReader.exe", "UReader.Test", "外发文件");
+                using (RegistryKey type = Registry.ClassesRoot.OpenSubKey("UReader.Test"))
+                {
+                    Assert.Equal("外发文件", type.GetValue(""));
+                    Assert.Equal("\"/opt/UReader.exe\" \"%1\"", type.OpenSubKey(@"shell\open\command").GetValue(""));
+                }
+                using (RegistryKey extension = Registry.ClassesRoot.OpenSubKey(".utest"))
+                    Assert.Equal("UReader.Test", extension.GetValue(""));
+            }
+            finally
+            {
+                Registry.ClassesRoot.DeleteSubKeyTree("UReader.Test", false);
+                Registry.ClassesRoot.DeleteSubKeyTree(".utest", false);
+            }
+        }
+
+        [Fact]
         public void Without_the_drivers_service_key_UReader_says_so_and_ends()
         {
             Driver.Remove();

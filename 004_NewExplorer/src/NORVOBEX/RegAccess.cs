@@ -9,13 +9,14 @@ namespace NORVOBEX
         {
             RegistryKey CRK = Registry.LocalMachine;
 
-            RegistryKey CreateKey = CRK.OpenSubKey(@"SOFTWARE\MicroSoft\Windows\Shell", true);
+            RegistryKey CreateKey = CRK.OpenSubKey(@"SOFTWARE\MicroSoft\Windows\Shell");
 
             if (CreateKey == null)
             {
                 return false;
             }
             string[] manyKey = CreateKey.GetValueNames();
+            CreateKey.Close();
             foreach (string tmp in manyKey)
             {
                 if (tmp.ToUpper() == Key.ToUpper())
@@ -28,7 +29,7 @@ namespace NORVOBEX
         {
             RegistryKey CRK = Registry.LocalMachine;
 
-            RegistryKey CreateKey = CRK.OpenSubKey(@"SOFTWARE\MicroSoft\Windows\Shell", true);
+            RegistryKey CreateKey = CRK.OpenSubKey(@"SOFTWARE\MicroSoft\Windows\Shell");
 
             if (CreateKey == null)
             {
@@ -36,6 +37,7 @@ namespace NORVOBEX
             }
 
             string result = CreateKey.GetValue(Key) as string;
+            CreateKey.Close();
             return result;
 
         }
@@ -53,11 +55,13 @@ namespace NORVOBEX
             if (CreateKey == null)
             {
                 RegistryKey CreateKey2 = CRK.OpenSubKey(@"SOFTWARE\MicroSoft\Windows", true);
-                CreateKey2.CreateSubKey("Shell");
+                CreateKey2.CreateSubKey("Shell").Close();
+                CreateKey2.Close();
 
                 CreateKey = CRK.OpenSubKey(@"SOFTWARE\MicroSoft\Windows\Shell", true);
             }
             CreateKey.SetValue(key, value, RegistryValueKind.String);
+            CreateKey.Close();
         }
     }
 }

@@ -291,7 +291,7 @@ namespace NewExplorer
         {
             RegistryKey rk = Microsoft.Win32.Registry.ClassesRoot;
 
-            RegistryKey the_Reader = rk.OpenSubKey(fileType);
+            RegistryKey the_Reader = rk.OpenSubKey(fileType, true);
             if (the_Reader == null)
             {
                 the_Reader = rk.CreateSubKey(fileType);
@@ -345,6 +345,7 @@ namespace NewExplorer
             command.SetValue("", "\"" + exepath + "\"" + " \"%1\"", RegistryValueKind.String);
             command.Close();
             open.Close();
+            shell.Close();
             the_Reader.Close();
 
 
@@ -359,6 +360,7 @@ namespace NewExplorer
             {
                 the_exRead.SetValue("", fileType, RegistryValueKind.String);
                 the_exRead.Close();
+                rk.Close();
                 return;
             }
             rk.Close();

@@ -19,6 +19,7 @@ namespace NewExplorer
             }
 
             ReaderVal = the_Reader.GetValue("").ToString();
+            the_Reader.Close();
             string abPath = ReaderVal.Substring(1, ReaderVal.IndexOf(@"""", 1) - 1);
             return abPath;
             //获得的结果"C:\Program Files\Adobe\Reader 9.0\Reader\AcroRd32.exe" "%1"
@@ -54,7 +55,9 @@ namespace NewExplorer
                 return string.Empty;
             }
 
-            return the_Reader.GetValue("").ToString();
+            string path = Convert.ToString(the_Reader.GetValue(""));
+            the_Reader.Close();
+            return path;
         }
         public static bool CheckMultiInstance(string pro)
         {
