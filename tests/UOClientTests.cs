@@ -263,5 +263,17 @@ namespace Tests
             Assert.Equal(new[] { "请添加要外发的文件", "不支持该文件类型：a.txt", "请选择输出文件", "请输入阅读密码" }, messages);
             Assert.True(string.IsNullOrEmpty(form1.NORVOBEXArgs.OutputFile));
         }
+
+        [Fact]
+        public void NORVOBEXArgsFile_reads_the_mail_and_bind_settings_its_file_holds()
+        {
+            string path = Path.Combine(_dir, "data.ini");
+            File.WriteAllText(path, "[OPTIONS]\nbindDevice=computer\nbindData=001122334455\n[SmtpArgus]\nHost=127.0.0.1\nReceivers=one@mail.example;two@mail.example\n");
+            var options = new UOClient.NORVOBEXArgsFile(path);
+            Assert.Equal("127.0.0.1", options.SmtpHost);
+            Assert.Equal(new[] { "one@mail.example", "two@mail.example" }, options.MailReceivers);
+            Assert.Equal(NORVOBEXLib2.BindTypes.COMP, options.BindType);
+            Assert.Equal(NORVOBEXLib2Tests.BindHash("001122334455"), options.BindData);
+        }
     }
 }

@@ -42,21 +42,14 @@ namespace UOClient {
         public static readonly string DefaultIniFilePath = System.IO.Path.Combine(util.ProgramHelper.ProgramDirectory, "data.ini");
 
         /// <summary>
-        /// This deletes the file at the default path, so every instance starts from an empty file
-        /// and any options left by an earlier run are lost.
+        /// The file at the default path, with the options an earlier run left in it.
         /// </summary>
         public NORVOBEXArgsFile() {
-            // The path must be set before Remove, because Remove deletes whatever iniFilePath
-            // holds.
             IniFilePath = DefaultIniFilePath;
-            //remove it
-            Remove();
         }
 
         public NORVOBEXArgsFile(string filePath) {
             IniFilePath = filePath;
-            //remove it
-            Remove();
         }
 
         public void Remove() {

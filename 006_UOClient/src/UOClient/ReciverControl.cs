@@ -131,14 +131,22 @@ namespace UOClient
             string sqlGetMACNames =
         @"select * from Receiver";
             SQLiteCommand command = new SQLiteCommand(sqlGetMACNames, conn);
-            SQLiteDataReader reader = command.ExecuteReader();
-            while (reader.Read())
+            try
             {
-                string mac = reader.GetString(0);
-                string name = reader.GetString(1);
-                macNames[mac] = name;
+                using (SQLiteDataReader reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        string mac = reader.GetString(0);
+                        string name = reader.GetString(1);
+                        macNames[mac] = name;
+                    }
+                }
             }
-            conn.Close();
+            finally
+            {
+                conn.Close();
+            }
 
             return macNames;
         }

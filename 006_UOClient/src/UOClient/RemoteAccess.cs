@@ -23,7 +23,9 @@ namespace UOClient
         {
             var client = new UOClient.ServiceReference1.UODCWebService1SoapClient();
             UOClient.ServiceReference1.ErrorMessage message;
-            if (client.LoginUser(user, pwd, out message))
+            bool accepted = client.LoginUser(user, pwd, out message);
+            client.Close();
+            if (accepted)
             {
                 _usr = user;
                 _pwd = pwd;
@@ -40,7 +42,9 @@ namespace UOClient
         {
             var client = new UOClient.ServiceReference1.UODCWebService1SoapClient();
             UOClient.ServiceReference1.ErrorMessage message;
-            if (client.LoginOutUser(_usr, _pwd, out message))
+            bool accepted = client.LoginOutUser(_usr, _pwd, out message);
+            client.Close();
+            if (accepted)
             {
                 return true;
             }
@@ -84,6 +88,7 @@ namespace UOClient
             // Sends whatever the last successful LoginUser stored. Both are null if it never
             // succeeded.
             var res = serviceClient.RecordLog(_usr, _pwd, arg, out message);
+            serviceClient.Close();
             if (!res)
             {
                 ErrorMessage = message != null ? message.Message : string.Empty;
