@@ -3,7 +3,10 @@ using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
+using Microsoft.Win32;
 using System.Windows.Forms;
 using util;
 using util.wfUtil;
@@ -22,8 +25,33 @@ namespace Tests
             Assert.Equal(current, PathHelper.GetAbsolutePath(current, "."));
             Assert.Equal(Path.Combine(_dir, "x.txt"), PathHelper.GetAbsolutePath(current, "..\\..\\x.txt"));
             Assert.Throws<Exception>(() => PathHelper.GetAbsolutePath("C:\\", "..\\x.txt"));
+            Assert.Equal(Path.Combine(current, ".hidden"), PathHelper.GetAbsolutePath(current, ".hidden"));
+            Assert.Equal(Path.Combine(_dir, "a"), PathHelper.GetAbsolutePath(current, ".."));
             Assert.True("C:\\a".IsAbsolutePath());
             Assert.False(PathHelper.ValidateFileName("a?b"));
+        }
+
+        [Fact]
+        public void PathHelper_tells_children_patterns_and_devices_apart_by_whole_names()
+        {
+            Assert.True("C:\\a\\x".IsChildPathOf("C:\\a\\"));
+            Assert.False("C:\\ab\\x".IsChildPathOf("C:\\a"));
+            Assert.True(PathHelper.IsPatternMatch("a.doc", "*.doc"));
+            Assert.False(PathHelper.IsPatternMatch("a.docx", "*.doc"));
+            Assert.True(PathHelper.IsPatternMatch("a+b.doc", "a+b.doc"));
+
+            // the drive letters' devices, as QueryDosDevice names them on a machine with ten volumes
+            var devices = (System.Collections.Generic.Dictionary<char, string>)typeof(PathHelper).GetField("_DevDos", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            devices['C'] = "\\Device\\HarddiskVolume1";
+            devices['D'] = "\\Device\\HarddiskVolume10";
+            try
+            {
+                Assert.Equal("D:\\a.txt", "\\Device\\HarddiskVolume10\\a.txt".QueryDeviceName());
+            }
+            finally
+            {
+                devices.Clear();
+            }
         }
 
         [Fact]
@@ -74,9 +102,12 @@ namespace Tests
             Assert.Equal(StringEmptyConditions.OnlyOne, StringHelper.IsAllEmpty("a", ""));
             Assert.Equal(StringEmptyConditions.None, StringHelper.IsAllEmpty("a", "b"));
             Assert.Equal("a;b", StringHelper.UnSplit(new[] { "a", "b" }, ';'));
+            Assert.Equal("", StringHelper.UnSplit(new string[0], ';'));
             Assert.True(IdentifyHelper.IsAllEquals(1, 1, 1));
             Assert.False(IdentifyHelper.IsAllEquals(1, 1, 2));
             Assert.False(IdentifyHelper.IsAllEquals());
+            Assert.True(IdentifyHelper.IsAllEquals(null, null));
+            Assert.False(IdentifyHelper.IsAllEquals(null, 1));
         }
 
         [Fact]
@@ -84,6 +115,7 @@ namespace Tests
         {
             Assert.True(NetworkHelper.IsAValidIPAddress("192.168.0.1"));
             Assert.False(NetworkHelper.IsAValidIPAddress("192.168.0"));
+            Assert.False(NetworkHelper.IsAValidIPAddress("192.168.0.256"));
             Assert.True(NetworkHelper.ValidateEmailAddr("a.b@mail.example"));
             Assert.False(NetworkHelper.ValidateEmailAddr("a@b@mail.example"));
             Assert.False(NetworkHelper.ValidateEmailAddr("名@mail.example"));
@@ -167,6 +199,20 @@ namespace Tests
             Assert.Equal(15, DirectoryHelper.GetDirSize(source));
             DirectoryHelper.CopyDirectory(new DirectoryInfo(source), new DirectoryInfo(Path.Combine(_dir, "copy")));
             Assert.Equal(15, DirectoryHelper.GetDirSize(Path.Combine(_dir, "copy")));
+
+            // shell32's SHFILEINFO: an icon handle, then a 4-byte icon index and attributes
+            Assert.Equal(IntPtr.Size + 4 + 4 + 260, (int)Marshal.OffsetOf(typeof(FileHelper.SHFILEINFO), "szTypeName"));
+        }
+
+        [Fact]
+        public void PrintHelper_Wait4File_ends_when_the_file_stays_the_same_even_empty()
+        {
+            string file = Path.Combine(_dir, "print.prn");
+            File.WriteAllBytes(file, new byte[0]);
+            // a wait that never ends throws once the folder is deleted after the test: not here
+            var wait = new Thread(() => { try { PrintHelper.Wait4File(file); } catch (IOException) { } }) { IsBackground = true };
+            wait.Start();
+            Assert.True(wait.Join(10000));
         }
 
         [Fact]
@@ -178,12 +224,39 @@ namespace Tests
             Assert.True(DiskHelper.GetAvaliableFreeSpaceOfDrive(_dir) > 0);
             Assert.Equal("D:", DiskHelper.GetDiskID("Data (D:)"));
             Assert.Equal("D:", DiskHelper.GetDiskID("D:"));
+
+            const string mountPoints = @"Software\Microsoft\Windows\CurrentVersion\Explorer\MountPoints2";
+            Registry.CurrentUser.CreateSubKey(mountPoints).Close();
+            try
+            {
+                DiskHelper.ModifyLabelOfNetworkDrive(@"\\srv\share", "共享");
+                using (RegistryKey share = Registry.CurrentUser.OpenSubKey(mountPoints + @"\##srv#share"))
+                    Assert.Equal("共享", share.GetValue("_LabelFromReg"));
+            }
+            finally
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(mountPoints + @"\##srv#share", false);
+            }
         }
 
         [Fact]
         public void ProgramHelper_names_the_folder_of_the_programs_own_files()
         {
             Assert.Equal(Path.GetDirectoryName(typeof(UtilTests).Assembly.Location), ProgramHelper.ProgramDirectory);
+
+            const string run = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run";
+            Registry.LocalMachine.CreateSubKey(run).Close();
+            try
+            {
+                Assert.True(ProgramHelper.SetAutoRun("UtilTests", "/opt/a.exe"));
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(run))
+                    Assert.Equal("/opt/a.exe", key.GetValue("UtilTests"));
+            }
+            finally
+            {
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(run, true))
+                    key.DeleteValue("UtilTests", false);
+            }
         }
 
         [Fact]

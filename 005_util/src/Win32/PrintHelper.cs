@@ -114,22 +114,18 @@ namespace util
             int tryTime = 3;
             long fileSize = 0;
             string backup = null;
-            // Zero sizes are not counted. After the first non-zero size, three reads equal to the
-            // read before end the wait, and the count is not reset when the size changes, so at
-            // least four reads 200 ms apart.
+            // Three reads equal to the read before end the wait, an empty file's too, and the count
+            // is not reset when the size changes, so at least four reads 200 ms apart.
             while (tryTime > 0)
             {
                 fileSize = new System.IO.FileInfo(filePath).Length;
-                if (fileSize != 0)
+                if (backup == fileSize.ToString())
                 {
-                    if (backup == fileSize.ToString())
-                    {
-                        tryTime--;
-                    }
-                    else
-                    { backup = fileSize.ToString(); }
-                    System.Threading.Thread.Sleep(200);
+                    tryTime--;
                 }
+                else
+                { backup = fileSize.ToString(); }
+                System.Threading.Thread.Sleep(200);
 
             }
 

@@ -209,8 +209,8 @@ namespace util
             // \\srv\share becomes ##srv#share.
             string oldPath = path.Replace("\\", "#");
             string regSubKeyStr = "Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\MountPoints2";
-            // Opened read-only; the child key below is reopened or created writable on its own.
-            RegistryKey regSubKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(regSubKeyStr);
+            // Opened writable, so that the child key below can be created under it.
+            RegistryKey regSubKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(regSubKeyStr, true);
             RegistryKey val = regSubKey.OpenSubKey(oldPath, true);
             if (val == null)
             {
@@ -224,8 +224,8 @@ namespace util
                 if (oldLabel == null || !oldLabel.ToString().Equals(label, StringComparison.CurrentCultureIgnoreCase))
                 {
                     val.SetValue("_LabelFromReg", label);
-                    val.Close();
                 }
+                val.Close();
             }
             regSubKey.Close();
         }
@@ -285,6 +285,7 @@ namespace util
 
             // OR sets only this drive's bit and leaves the other hidden drives as they are.
             regSubKey.SetValue("NoDrives", (oldValue | valueForDrive));
+            regSubKey.Close();
             hkml.Close();
         }
 
@@ -300,6 +301,7 @@ namespace util
 
             // AND with the complement clears only this drive's bit.
             regSubKey.SetValue("NoDrives", (oldValue & ~valueForDrive));
+            regSubKey.Close();
             hkml.Close();
         }
 

@@ -33,7 +33,7 @@ namespace util
         public struct SHFILEINFO
         {
             public IntPtr hIcon;
-            public IntPtr iIcon;
+            public int iIcon;
             public uint dwAttributes;
 
             // MarshallAs attribute is used to fine tune the copying of the string buffer
@@ -170,6 +170,7 @@ namespace util
             hkKeyCommand.SetValue("", "\"" + exepath + "\" \"%1\"", RegistryValueKind.String);
             hkKeyCommand.Close();
             hkKeyOpen.Close();
+            hkKeyShell.Close();
             hkKeyType.Close();
 
             //设置后缀  

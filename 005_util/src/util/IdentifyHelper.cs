@@ -17,7 +17,7 @@ namespace util
            object o = objs[0];
            for (int i = 1; i < objs.Length; i++)
            {
-               if (!o.Equals(objs[i]))
+               if (!object.Equals(o, objs[i]))
                    return false;
            }
 

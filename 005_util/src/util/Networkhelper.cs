@@ -20,7 +20,7 @@ namespace util
         public static bool IsAValidIPAddress(string str)
         {
             string ip_pattern = @"^\d{1,3}\.\d{1,3}\.\d{1,3}\.\d{1,3}$";
-            if (System.Text.RegularExpressions.Regex.IsMatch(str, ip_pattern))
+            if (System.Text.RegularExpressions.Regex.IsMatch(str, ip_pattern) && str.Split('.').All(part => int.Parse(part) <= 255))
             {
                 return true;
             }
@@ -206,6 +206,8 @@ namespace util
                     catch (Exception e)
                     {
                         Console.WriteLine("[DEBUG][EXCEPTION]" + e.Message);
+                        if (Sck != null)
+                            Sck.Close();
                         continue;
                     }
                 }

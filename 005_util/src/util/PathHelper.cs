@@ -48,9 +48,9 @@ namespace util
 
                 currentPath = Path.GetDirectoryName(currentPath);//进入上一级目录
 
-                relativePath = relativePath.Substring(3); //从"..\x"里取出"x"
+                relativePath = relativePath.Length > 2 ? relativePath.Substring(3) : string.Empty; //从"..\x"里取出"x"
             }
-            else if (relativePath.StartsWith("."))
+            else if (Regex.IsMatch(relativePath, @"^\.([\\/]|$)"))//"."本身或".\x",而不是".x"这样的文件名
             {
                 if (relativePath.Length == 1)
                     relativePath = string.Empty;
@@ -59,7 +59,7 @@ namespace util
             }
 
 
-            if (relativePath.StartsWith("."))
+            if (Regex.IsMatch(relativePath, @"^\.\.?([\\/]|$)"))
             {
                 return GetAbsolutePath(currentPath, relativePath);
             }
@@ -203,13 +203,14 @@ namespace util
                     {
                         case 0:
                             {
+                                //ERROR_INSUFFICIENT_BUFFER:  The data area passed to a system call is too small.
+                                if (System.Runtime.InteropServices.Marshal.GetLastWin32Error() == 122)
+                                {
+                                    MAX_PATH += 100;
+                                    break;
+                                }
                                 //执行错误
                                 return string.Empty;
-                            }
-                        case 122://ERROR_INSUFFICIENT_BUFFER:  The data area passed to a system call is too small.
-                            {
-                                MAX_PATH += 100;
-                                break;
                             }
                         default:
                             {
@@ -241,16 +242,12 @@ namespace util
         {
             int devsLen = devs.Length;
 
-            if (_DevDos.Keys.Count == 0)
+            _DevDos.Clear();
+            for (int i = 0; i < devsLen; i++)
             {
-
-                for (int i = 0; i < devsLen; i++)
-                {
-                    string path = (devs[i] + ":").QueryDosDevice();
-                    if (!string.IsNullOrEmpty(path))
-                        _DevDos.Add(devs[i], path);
-                }
-
+                string path = (devs[i] + ":").QueryDosDevice();
+                if (!string.IsNullOrEmpty(path))
+                    _DevDos.Add(devs[i], path);
             }
         }
 
@@ -263,12 +260,13 @@ namespace util
         /// <returns></returns>
         public static string QueryDeviceName(this string DosDevice)
         {
-            IEnumerable<string> deviceName = _DevDos.Values.Where(i => DosDevice.StartsWith(i, StringComparison.CurrentCultureIgnoreCase));
+            // a device name matches only up to a separator, so Volume1 is not taken for Volume10
+            IEnumerable<string> deviceName = _DevDos.Values.Where(i => (DosDevice + "\\").StartsWith(i + "\\", StringComparison.CurrentCultureIgnoreCase));
 
             if (deviceName.Count() == 0)
             {
                 ReFullDevDosCache();
-                deviceName = _DevDos.Values.Where(i => DosDevice.StartsWith(i, StringComparison.CurrentCultureIgnoreCase));
+                deviceName = _DevDos.Values.Where(i => (DosDevice + "\\").StartsWith(i + "\\", StringComparison.CurrentCultureIgnoreCase));
                 if (deviceName.Count() == 0)
                     return null; // no device
             }
@@ -378,8 +376,8 @@ namespace util
         /// <returns></returns>
         public static bool IsPatternMatch(string fileName, string pattern)
         {
-            pattern = pattern.Replace(@".", @"\.");
-            pattern = pattern.Replace(@"*", @".*");
+            pattern = Regex.Escape(pattern);
+            pattern = "^" + pattern.Replace(@"\*", @".*") + "$";
             if (Regex.IsMatch(fileName, pattern, RegexOptions.IgnoreCase))
             {
                 return true;
@@ -397,7 +395,7 @@ namespace util
             {
                 if (path2.EndsWith("\\"))
                     path2 = path2.Substring(0, path2.LastIndexOf("\\"));
-                if (path.StartsWith(path2))
+                if (path == path2 || path.StartsWith(path2 + "\\"))
                     return true;
             }
 

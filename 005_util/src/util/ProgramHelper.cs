@@ -23,7 +23,7 @@ namespace util
 
                 //HKEY_LOCAL_MACHINE\Software\Microsoft\Windows\CurrentVersion\Run
                 //HKEY_CURRENT_USER\Software\Microsoft\Windows\CurrentVersion\Run
-                RegistryKey runKey = Registry.LocalMachine.OpenSubKey(@"\SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true);
+                RegistryKey runKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true);
                 runKey.SetValue(keyName, filePath);
                 runKey.Close();
             }
@@ -59,7 +59,10 @@ namespace util
                 k = subk.OpenSubKey(programName);//是否存在此项
 
                 if (k == null)
+                {
+                    subk.Close();
                     return;
+                }
             }
 
             k.Close();
@@ -93,10 +96,14 @@ namespace util
             if (key == null)
                 return string.Empty;
 
+            RegistryKey appPaths = key;
             key = key.OpenSubKey(ExeFileName);
+            appPaths.Close();
             if (key == null)
                 return string.Empty;
-            return key.GetValue("").ToString();
+            string path = Convert.ToString(key.GetValue(""));
+            key.Close();
+            return path;
         }
 
         /// <summary>
@@ -131,7 +138,7 @@ namespace util
             {
                 if (process.Id != current.Id)
                 {
-                    if (Assembly.GetExecutingAssembly().Location.Replace("/", "\\") == process.MainModule.FileName)//其实等于与current
+                    if (current.MainModule.FileName == process.MainModule.FileName)//其实等于与current
                     {
                         return process;
                     }

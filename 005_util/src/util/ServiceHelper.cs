@@ -19,9 +19,11 @@ namespace util
         /// <param name="serviceName"></param>
         public static void StartService(string serviceName)
         {
-            ServiceController controller = new ServiceController(serviceName);
-            if (controller.Status != ServiceControllerStatus.Running)
-                controller.Start();
+            using (ServiceController controller = new ServiceController(serviceName))
+            {
+                if (controller.Status != ServiceControllerStatus.Running)
+                    controller.Start();
+            }
         }
 
         /// <summary>
@@ -30,9 +32,11 @@ namespace util
         /// <param name="serviceName"></param>
         public static void StopService(string serviceName)
         {
-            ServiceController controller = new ServiceController(serviceName);
-            if (controller.Status != ServiceControllerStatus.Stopped)
-                controller.Stop();
+            using (ServiceController controller = new ServiceController(serviceName))
+            {
+                if (controller.Status != ServiceControllerStatus.Stopped)
+                    controller.Stop();
+            }
 
         }
 
@@ -67,6 +71,8 @@ namespace util
         {
             ServiceController[] controlls = ServiceController.GetServices();
             int count = controlls.Count(s => s.ServiceName.Equals(serviceName, StringComparison.CurrentCultureIgnoreCase));
+            foreach (ServiceController controller in controlls)
+                controller.Dispose();
             if (count != 0)
                 return true;
             return false;

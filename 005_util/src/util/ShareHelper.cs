@@ -293,7 +293,7 @@ namespace util
             // and a missing value throws inside the try and leaves true.
             bool flag = true;
 
-            RegistryKey stream = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Control\\Lsa", true);
+            RegistryKey stream = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Control\\Lsa");
             if (stream != null)
             {
                 object obj2 = stream.GetValue("forceguest");

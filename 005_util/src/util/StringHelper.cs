@@ -31,7 +31,7 @@ namespace util
                 result += s + c;
             }
 
-            return result.Substring(0, result.Length - 1);
+            return result.Length == 0 ? result : result.Substring(0, result.Length - 1);
         }
 
 

@@ -9,8 +9,9 @@ using System.DirectoryServices;
 namespace util
 {
     /// <summary>
-    /// Wraps Netapi32, advapi32 and the WinNT directory provider. Every call targets the local
-    /// machine, because the server name is null or Environment.MachineName.
+    /// Wraps Netapi32, advapi32 (with kernel32's CloseHandle) and the WinNT directory provider.
+    /// Every call targets the local machine, because the server name is null or
+    /// Environment.MachineName.
     /// </summary>
     public class UserHelper
     {
@@ -189,14 +190,17 @@ namespace util
 
             // The WinNT container also yields groups and services, which the SchemaClassName check
             // filters out.
-            DirectoryEntry root = new DirectoryEntry("WinNT://" + Environment.MachineName);
-            foreach (DirectoryEntry child in root.Children)
+            using (DirectoryEntry root = new DirectoryEntry("WinNT://" + Environment.MachineName))
             {
-                if (child.SchemaClassName == "User")
+                foreach (DirectoryEntry child in root.Children)
                 {
-                    string name = child.Name;
-                    object item = child.Properties;
-                    userNames.Add(name);
+                    if (child.SchemaClassName == "User")
+                    {
+                        string name = child.Name;
+                        object item = child.Properties;
+                        userNames.Add(name);
+                    }
+                    child.Dispose();
                 }
             }
             return userNames.ToArray();
@@ -205,6 +209,8 @@ namespace util
 
         #region 验证当前Windows用户名与密码
         //====================验证指定用户是否合法========================
+        [DllImport("kernel32.dll", SetLastError = true)]
+        static extern bool CloseHandle(IntPtr hObject);
         [DllImport("advapi32.dll", SetLastError = true)]
         static extern bool LogonUser(
           String lpszUsername,
@@ -224,6 +230,8 @@ namespace util
               LOGON32_LOGON_INTERACTIVE,
               LOGON32_PROVIDER_DEFAULT,
               ref ptr);
+            if (IsSuccess)
+                CloseHandle(ptr);
             return IsSuccess;
         }
         #endregion 验证当前Windows用户账户
@@ -236,15 +244,16 @@ namespace util
         {
             // The constructor does not contact the provider. RefreshCache forces the bind with
             // these credentials, and any exception there, not only a bad password, gives false.
-            DirectoryEntry entry = new DirectoryEntry("WinNT://" + Environment.MachineName, Username, Password);
-
-            try
+            using (DirectoryEntry entry = new DirectoryEntry("WinNT://" + Environment.MachineName, Username, Password))
             {
-                entry.RefreshCache();
-            }
-            catch
-            {
-                return false;
+                try
+                {
+                    entry.RefreshCache();
+                }
+                catch
+                {
+                    return false;
+                }
             }
             return true;
         }

@@ -48,7 +48,7 @@ namespace util
                 {
                     hHook = WindowsHelper.SetWindowsHookEx(
                         ifOnlyForNTUp ? 14 : 7,//WH_MOUSE_LL : WH_MOUSE
-                        ifOnlyForNTUp ? new HookProc(WindowsHelper.LowLevelMouseHookProc) : new HookProc(WindowsHelper.MouseHookProc),
+                        hookProc = ifOnlyForNTUp ? new HookProc(WindowsHelper.LowLevelMouseHookProc) : new HookProc(WindowsHelper.MouseHookProc),
                         Kernel.GetModuleHandle(System.Diagnostics.Process.GetCurrentProcess().MainModule.ModuleName),
                         0);
                     if (hHook == IntPtr.Zero)
@@ -64,8 +64,8 @@ namespace util
                 hHook = IntPtr.Zero;
             }
 
-            //SWP_SHOWWINDOW : SWP_HIDEWINDOW | SWP_NOZORDER | SWP_NOMOVE | SWP_NOSIZE
-            return User.SetWindowPos(User.FindWindow(null, "Program Manager"), IntPtr.Zero, 0, 0, 0, 0, visible ? 0x40 : 0x87);
+            //SWP_SHOWWINDOW : SWP_HIDEWINDOW, each | SWP_NOZORDER | SWP_NOMOVE | SWP_NOSIZE
+            return User.SetWindowPos(User.FindWindow(null, "Program Manager"), IntPtr.Zero, 0, 0, 0, 0, visible ? 0x47 : 0x87);
         }
 
         static int LowLevelMouseHookProc(int nCode, Int32 wParam, IntPtr lParam)
@@ -109,6 +109,8 @@ namespace util
     int threadId);
         public delegate int HookProc(Int32 nCode, Int32 wParam, IntPtr lParam);
         static IntPtr hHook = IntPtr.Zero;
+        // kept while the hook is set, so the collector leaves the delegate that Windows calls
+        static HookProc hookProc;
         static IntPtr hInst = IntPtr.Zero;
 
         /// <summary>
@@ -120,12 +122,14 @@ namespace util
             var connection = new ConnectionOptions();
             var scope = new ManagementScope("\\\\localhost", connection);
             var query = new ObjectQuery("select AddressWidth from Win32_Processor");
-            var searcher = new ManagementObjectSearcher(scope, query);
-            var infos = searcher.Get();
             string bit = null;
-            foreach (ManagementObject info in infos)
+            using (var searcher = new ManagementObjectSearcher(scope, query))
+            using (var infos = searcher.Get())
             {
-                bit = info["AddressWidth"].ToString();
+                foreach (ManagementObject info in infos)
+                {
+                    bit = info["AddressWidth"].ToString();
+                }
             }
 
             if (!string.IsNullOrEmpty(bit) && bit.Equals("32", StringComparison.CurrentCultureIgnoreCase))
