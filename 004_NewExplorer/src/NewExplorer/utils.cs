@@ -48,16 +48,7 @@ namespace NewExplorer
 
         private static string GetPathOfExeFile(string exe)
         {
-            RegistryKey rk = Microsoft.Win32.Registry.LocalMachine;
-            RegistryKey the_Reader = rk.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\" + exe);
-            if (the_Reader == null)
-            {
-                return string.Empty;
-            }
-
-            string path = Convert.ToString(the_Reader.GetValue(""));
-            the_Reader.Close();
-            return path;
+            return util.ProgramHelper.GetAppPath(exe);
         }
         public static bool CheckMultiInstance(string pro)
         {
