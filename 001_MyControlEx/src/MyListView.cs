@@ -96,11 +96,10 @@ namespace MyControlEx
         {
             string name = Path.GetFileName(path);
             string image = GetImageKeyByName(name);
-            string size_d = len;
             string type = GetFileType(name);
 
             var item = this.Items.Add(name, image);
-            item.SubItems.Add(size_d);
+            item.SubItems.Add(len);
             item.SubItems.Add(type);
             return item;
         }

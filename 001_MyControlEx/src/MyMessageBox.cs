@@ -394,9 +394,9 @@ namespace MyControlEx
         /// <summary>
         /// Shows an OK button with an empty caption and no icon.
         /// </summary>
-        public static DialogResult Show(IWin32Window formRegister, string p)
+        public static DialogResult Show(IWin32Window owner, string text)
         {
-            return Show(formRegister, p, "", MessageBoxButtons.OK, MessageBoxIcon.None);
+            return Show(owner, text, "", MessageBoxButtons.OK, MessageBoxIcon.None);
         }
     }
 }
