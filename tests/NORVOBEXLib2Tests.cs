@@ -92,12 +92,12 @@ namespace Tests
         {
             var args = new GALRALIXFileArgs { OutputFile = Path.Combine(_dir, "out.galralix"), Files = new string[0] };
             Assert.Equal(1, NORVOBEXWrapper1.GenNORVOBEXFile(args));
-            Assert.Equal("没有指定文件", NORVOBEXWrapper1.ErrorMesssage);
+            Assert.Equal("没有指定文件", NORVOBEXWrapper1.ErrorMessage);
 
             string missing = Path.Combine(_dir, "missing.pdf");
             args.Files = new[] { missing };
             Assert.Equal(1, NORVOBEXWrapper1.GenNORVOBEXFile(args));
-            Assert.Equal("没有找到文件" + missing, NORVOBEXWrapper1.ErrorMesssage);
+            Assert.Equal("没有找到文件" + missing, NORVOBEXWrapper1.ErrorMessage);
         }
 
         [Fact]
@@ -183,7 +183,7 @@ namespace Tests
             Assert.Equal(new DateTime(0), options.StartTime);
             Assert.Equal(BindTypes.None, options.BindType);
             Assert.Null(options.BindData);
-            Assert.False(options.NeddMailOut);
+            Assert.False(options.NeedMailOut);
 
             options.Password = "pw";
             options.OpenTimes = 3;
@@ -205,7 +205,7 @@ namespace Tests
             ini.WriteInt("SmtpArgus", "Port", 2525);
             Assert.Equal(BindTypes.COMP, options.BindType);
             Assert.Equal(BindHash("001122334455"), options.BindData);
-            Assert.True(options.NeddMailOut);
+            Assert.True(options.NeedMailOut);
             Assert.Equal(2, options.MailReceivers.Count);
             Assert.Equal(2525, options.SmtpPort);
             ini.WriteString("OPTIONS", "bindDevice", "udisk");

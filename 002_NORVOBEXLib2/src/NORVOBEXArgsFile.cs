@@ -52,8 +52,7 @@ namespace NORVOBEXLib2
         {
             get
             {
-                string value = iniFile.ReadString(defaultSection, _keyOfOpenPwd, String.Empty);
-                return value;
+                return iniFile.ReadString(defaultSection, _keyOfOpenPwd, String.Empty);
             }
             set
             {
@@ -99,12 +98,12 @@ namespace NORVOBEXLib2
                     {
                         return null;
                     }
-                    var _compData = md5.ComputeHash(Encoding.Default.GetBytes(computer));
+                    var compData = md5.ComputeHash(Encoding.Default.GetBytes(computer));
                     for (int i = 0; i < 16; i++)
                     {
-                        _compData[i] = (byte)(_compData[i] ^ 0x67);
+                        compData[i] = (byte)(compData[i] ^ 0x67);
                     }
-                    return _compData;
+                    return compData;
                 }
                 else if (this.BindType == BindTypes.USB)
                 {
@@ -114,12 +113,12 @@ namespace NORVOBEXLib2
                     {
                         return null;
                     }
-                    var _usbData = md5.ComputeHash(Encoding.Default.GetBytes(usbSNumber));
+                    var usbData = md5.ComputeHash(Encoding.Default.GetBytes(usbSNumber));
                     for (int i = 0; i < 16; i++)
                     {
-                        _usbData[i] = (byte)(_usbData[i] ^ 0x67);
+                        usbData[i] = (byte)(usbData[i] ^ 0x67);
                     }
-                    return _usbData;
+                    return usbData;
                 }
                 else
                 {
@@ -132,8 +131,7 @@ namespace NORVOBEXLib2
         {
             get
             {
-                int value = iniFile.ReadInt(defaultSection, _keyOfOpenTimes, 0);
-                return value;
+                return iniFile.ReadInt(defaultSection, _keyOfOpenTimes, 0);
             }
             set
             {
@@ -206,8 +204,7 @@ namespace NORVOBEXLib2
         {
             get
             {
-                String value = iniFile.ReadString(defaultSection, _keyOfGALRALIXFile, string.Empty);
-                return value;
+                return iniFile.ReadString(defaultSection, _keyOfGALRALIXFile, string.Empty);
             }
             set
             {
@@ -224,11 +221,10 @@ namespace NORVOBEXLib2
             }
             set
             {
-                String value2 = StringHelper.UnSplit(value, _spliterOfFiles);
-                iniFile.WriteString(defaultSection, _keyOfOutFiles, value2);
+                iniFile.WriteString(defaultSection, _keyOfOutFiles, StringHelper.UnSplit(value, _spliterOfFiles));
             }
         }
-        public bool NeddMailOut 
+        public bool NeedMailOut 
         { get {
             if (MailReceivers.Count == 0)
             {
@@ -251,32 +247,25 @@ namespace NORVOBEXLib2
             return result;
         }}
         public String SmtpHost { get {
-            String smtp = iniFile.ReadString(smtpSection, "Host", string.Empty);
-            return smtp;
+            return iniFile.ReadString(smtpSection, "Host", string.Empty);
         } }
         public int SmtpPort { get {
-            int value = iniFile.ReadInt(smtpSection, "Port", 0);
-            return value;
+            return iniFile.ReadInt(smtpSection, "Port", 0);
         } }
         public String SmtpUsername { get {
-            String smtp = iniFile.ReadString(smtpSection, "UserName", string.Empty);
-            return smtp;
+            return iniFile.ReadString(smtpSection, "UserName", string.Empty);
         } }
         public String SmtpPassword { get {
-            String smtp = iniFile.ReadString(smtpSection, "Password", string.Empty);
-            return smtp;
+            return iniFile.ReadString(smtpSection, "Password", string.Empty);
         } }
         public String MailSubject { get {
-            String smtp = iniFile.ReadString(smtpSection, "Subject", string.Empty);
-            return smtp;
+            return iniFile.ReadString(smtpSection, "Subject", string.Empty);
         } }
         public String MailFrom { get {
-            String smtp = iniFile.ReadString(smtpSection, "From", string.Empty);
-            return smtp;
+            return iniFile.ReadString(smtpSection, "From", string.Empty);
         } }
         public String MailBody { get {
-            String smtp = iniFile.ReadString(smtpSection, "Body", string.Empty);
-            return smtp;
+            return iniFile.ReadString(smtpSection, "Body", string.Empty);
         } }
     }
 }

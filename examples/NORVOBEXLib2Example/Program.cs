@@ -34,7 +34,7 @@ static class Program
             IsReadOnly = true
         };
         int result = NORVOBEXWrapper1.GenNORVOBEXFile(options);
-        Console.WriteLine(result == 0 ? "written: " + args[0] : "failed: " + NORVOBEXWrapper1.ErrorMesssage);
+        Console.WriteLine(result == 0 ? "written: " + args[0] : "failed: " + NORVOBEXWrapper1.ErrorMessage);
         return result;
     }
 }

@@ -7,15 +7,15 @@ namespace NORVOBEXLib2.NORVOBEXWrapper1
 {
     public class NORVOBEXWrapper1
     {
-        public static String ErrorMesssage { get; set; }
+        public static String ErrorMessage { get; set; }
 
         public static int GenNORVOBEXFile(GALRALIXFileArgs ufa)
         {
             ufa.Version = 19;
             if (ufa.Files.Length == 0)
             {
-                ErrorMesssage = "没有指定文件";
-                Console.WriteLine(ErrorMesssage);
+                ErrorMessage = "没有指定文件";
+                Console.WriteLine(ErrorMessage);
                 return 1;
             }
             if (!PathHelper.IsAbsolutePath(ufa.OutputFile))
@@ -44,14 +44,13 @@ namespace NORVOBEXLib2.NORVOBEXWrapper1
                     }
 
                     NORVOBEXFileTypes ft = FileTypesHelper.GetFileType(f1);
-                    String t = f1;
                     if (ft == NORVOBEXFileTypes.None)
                     {
                         Console.WriteLine("[Error] Bad file format:" + f1);
                     }
                     else
                     {
-                        galralixWriter.AddFile(t, f1);
+                        galralixWriter.AddFile(f1, f1);
                     }
                 }
                 Console.WriteLine("Sync...");
@@ -69,7 +68,7 @@ namespace NORVOBEXLib2.NORVOBEXWrapper1
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
-                ErrorMesssage = ex.Message;
+                ErrorMessage = ex.Message;
                 return 1;
             }
 

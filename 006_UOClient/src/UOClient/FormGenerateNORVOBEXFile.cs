@@ -22,7 +22,7 @@ namespace UOClient {
                 MyMessageBox.Show(this, "文件生成成功：" + written);
             }
             else {
-                MyMessageBox.Show(this, "文件生成失败：" + NORVOBEXWrapper1.ErrorMesssage);
+                MyMessageBox.Show(this, "文件生成失败：" + NORVOBEXWrapper1.ErrorMessage);
             }
             this.Close();
         }
