@@ -195,8 +195,7 @@ namespace NORVOBEXLib2
                 read_only = 0;
             }
 
-            byte can_print = 0;
-            can_print = (ufa.CanPrint ? (byte)1 : (byte)0);
+            byte can_print = (ufa.CanPrint ? (byte)1 : (byte)0);
             byte[] reserved = new byte[14];
 
             byte[] owner_name = new byte[50];
@@ -366,8 +365,7 @@ namespace NORVOBEXLib2
             des_file_stream.Read(md5_data, 0, length);
             MD5 md5_2 = MD5.Create();
 
-            byte[] md5_2code = new byte[16];
-            md5_2code = md5_2.ComputeHash(md5_data);
+            byte[] md5_2code = md5_2.ComputeHash(md5_data);
 
             des_file_stream.Seek(0, SeekOrigin.End);
             des_file_stream.Write(md5_2code, 0, 16);
@@ -718,7 +716,7 @@ namespace NORVOBEXLib2
                     int port = TIME_SERVER == null ? 13 : TIME_SERVER.Port;
                     string hostAddress;
                     byte[] buffer = new byte[1024];
-                    int avaliableLength = 0;
+                    int availableLength = 0;
                     System.Net.Sockets.TcpClient tc = null;
                     string strData = "";
                     for (int i = 0; i < (TIME_SERVER == null ? 13 : 1); i++)
@@ -729,9 +727,9 @@ namespace NORVOBEXLib2
                             tc = new System.Net.Sockets.TcpClient();
                             tc.Connect(hostAddress, port);
                             System.Net.Sockets.NetworkStream networkStream = tc.GetStream();
-                            avaliableLength = networkStream.Read(buffer, 0, buffer.Length);
+                            availableLength = networkStream.Read(buffer, 0, buffer.Length);
                             tc.Close();
-                            strData = System.Text.Encoding.ASCII.GetString(buffer, 0, avaliableLength).Trim();
+                            strData = System.Text.Encoding.ASCII.GetString(buffer, 0, availableLength).Trim();
                             if (strData.Length != 0)
                             {
                                 break;

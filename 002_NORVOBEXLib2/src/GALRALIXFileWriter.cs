@@ -167,9 +167,8 @@ namespace NORVOBEXLib2
             byte[] encodedWordsOpenPassword = new byte[16];///阅读密码
             if (args.HasPassword)
             {
-                String open_password = args.Password;
                 MD5 md5 = MD5.Create();
-                encodedWordsOpenPassword = md5.ComputeHash(Encoding.Default.GetBytes(open_password));
+                encodedWordsOpenPassword = md5.ComputeHash(Encoding.Default.GetBytes(args.Password));
             }
 
             byte[] waterMark = new byte[40];///阅读水印
@@ -253,8 +252,8 @@ namespace NORVOBEXLib2
                     fileRealLength[fileIndex] = (UInt32)appFileStream.Length + FILE_HEADER_LENGTH;
 
                     Byte[] temp_buf = new byte[fileRealLength[fileIndex]];
-                    byte[] flleNameBytes = Encoding.Default.GetBytes(fileName);
-                    Array.Copy(flleNameBytes, temp_buf, flleNameBytes.Length);
+                    byte[] fileNameBytes = Encoding.Default.GetBytes(fileName);
+                    Array.Copy(fileNameBytes, temp_buf, fileNameBytes.Length);
                     byte[] buf = appFileBinaryReader.ReadBytes((int)appFileStream.Length);
                     Array.Copy(buf, 0, temp_buf, FILE_HEADER_LENGTH, appFileStream.Length);
 
@@ -307,8 +306,7 @@ namespace NORVOBEXLib2
             byte[] filebytes = new byte[max_len];
             des_file_stream.Read(filebytes, 0, max_len);
             MD5 code = MD5.Create();
-            byte[] filemd5 = new byte[16];
-            filemd5 = code.ComputeHash(filebytes);
+            byte[] filemd5 = code.ComputeHash(filebytes);
 
             des_file_stream.Seek(0, SeekOrigin.End);
             des_file_stream.Write(filemd5, 0, 16);

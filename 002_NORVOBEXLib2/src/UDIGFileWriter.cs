@@ -17,12 +17,7 @@ namespace NORVOBEXLib2
 
 		public static string JPG_CACHE_DIR = AppDomain.CurrentDomain.BaseDirectory + "temp\\";
 
-		private string jpgData = string.Concat(new string[]
-		{
-			EXE_PATH,
-			"\\",
-			"jpgData"
-		});
+		private string jpgData = EXE_PATH + "\\jpgData";
 
 		private readonly Dictionary<string, string> _documents = new Dictionary<string, string>();
 
@@ -255,7 +250,7 @@ namespace NORVOBEXLib2
 			{
 				passwdFlag = 1;
 				body += "    阅读该文档需要密码，";
-				body = ((!string.IsNullOrEmpty(ufa.userName)) ? (body + "用户名为" + ufa.userName + " ") : body);
+				body = !string.IsNullOrEmpty(ufa.userName) ? body + "用户名为" + ufa.userName + " " : body;
 				body = body + "密码为" + ufa.passwd + "；\r\n";
 			}
 			byte markFlag = 0;
@@ -350,7 +345,7 @@ namespace NORVOBEXLib2
 			var lengths = new uint[count];
 			var crcs = new uint[count];
 			var offset = (uint)des_file_stream.Length;
-			offset += (uint)((uint)count * 4u * 3u + 16u);
+			offset += (uint)(count * 4 * 3 + 16);
 			File.Delete(jpgData);
 			var jpgStream = new FileStream(jpgData, FileMode.Create, FileAccess.Write);
 			var jpgWriter = new BinaryWriter(jpgStream);
@@ -369,7 +364,7 @@ namespace NORVOBEXLib2
 					Array.Copy(nameBytes, buffer, nameBytes.Length);
 					var content = binaryReader.ReadBytes((int)input.Length);
 					Array.Copy(content, 0L, buffer, FILE_HEADER_LENGTH, input.Length);
-					for (var i = 0; i < (long)lengths[index]; i++)
+					for (var i = 0; i < lengths[index]; i++)
 					{
 						buffer[i] ^= keys[i % 19];
 					}
@@ -390,16 +385,15 @@ namespace NORVOBEXLib2
 			}
 			jpgWriter.Close();
 			jpgStream.Close();
-			int k;
-			for (k = 0; k < count; k++)
+			for (int k = 0; k < count; k++)
 			{
 				des_file_bWriter.Write(offsets[k]);
 			}
-			for (k = 0; k < count; k++)
+			for (int k = 0; k < count; k++)
 			{
 				des_file_bWriter.Write(lengths[k]);
 			}
-			for (k = 0; k < count; k++)
+			for (int k = 0; k < count; k++)
 			{
 				des_file_bWriter.Write(crcs[k]);
 			}
@@ -408,15 +402,13 @@ namespace NORVOBEXLib2
 			var data = new byte[length];
 			des_file_stream.Read(data, 0, length);
 			var fileMd5 = MD5.Create();
-			var hash = new byte[16];
-			hash = fileMd5.ComputeHash(data);
+			var hash = fileMd5.ComputeHash(data);
 			des_file_stream.Seek(0L, SeekOrigin.End);
 			des_file_stream.Write(hash, 0, 16);
 			des_file_stream.Seek(0L, SeekOrigin.End);
 			var jpgInput = new FileStream(jpgData, FileMode.Open);
 			var chunks = (int)jpgInput.Length / length;
-			int j;
-			for (j = 0; j < chunks; j++)
+			for (int j = 0; j < chunks; j++)
 			{
 				jpgInput.Read(data, 0, length);
 				des_file_stream.Write(data, 0, length);
@@ -467,8 +459,7 @@ namespace NORVOBEXLib2
 				}
 				string firstReceiver = ufa.MailReceivers[0];
 				var mailMessage = new MailMessage(MailFrom, firstReceiver);
-				int i;
-				for (i = 1; i < ufa.MailReceivers.Count; i++)
+				for (int i = 1; i < ufa.MailReceivers.Count; i++)
 				{
 					mailMessage.To.Add(ufa.MailReceivers[i]);
 				}
