@@ -173,25 +173,25 @@ namespace NORVOBEX
         public static string[] SortFileName(string[] input)
         {
             Regex rx1 = new Regex(@"(\D*)(\d*)");
-            string[] keKey = new string[input.Length];
-            for (int i = 0; i < keKey.Length; i++)
+            string[] sortKeys = new string[input.Length];
+            for (int i = 0; i < sortKeys.Length; i++)
             {
                 Match m1 = rx1.Match(Path.GetFileNameWithoutExtension(input[i]));
-                keKey[i] = m1.Groups[1].Value + m1.Groups[2].Value.PadLeft(64);
+                sortKeys[i] = m1.Groups[1].Value + m1.Groups[2].Value.PadLeft(64);
             }
-            Array.Sort(keKey, input);
+            Array.Sort(sortKeys, input);
             return input;
         }
         public static Array SortFileArray(Array input)
         {
             Regex rx1 = new Regex(@"(\D*)(\d*)");
-            string[] keKey = new string[input.Length];
-            for (int i = 0; i < keKey.Length; i++)
+            string[] sortKeys = new string[input.Length];
+            for (int i = 0; i < sortKeys.Length; i++)
             {
                 Match m1 = rx1.Match(Path.GetFileNameWithoutExtension((string)input.GetValue(i)));
-                keKey[i] = m1.Groups[1].Value + m1.Groups[2].Value.PadLeft(64);
+                sortKeys[i] = m1.Groups[1].Value + m1.Groups[2].Value.PadLeft(64);
             }
-            Array.Sort(keKey, input);
+            Array.Sort(sortKeys, input);
             return input;
         }
     }

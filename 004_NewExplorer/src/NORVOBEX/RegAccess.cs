@@ -5,39 +5,39 @@ namespace NORVOBEX
     public  class RegAccess
     {
 
-        public static bool IsRegistKeyExist(string Key)
+        public static bool IsRegistKeyExist(string key)
         {
-            RegistryKey CRK = Registry.LocalMachine;
+            RegistryKey localMachine = Registry.LocalMachine;
 
-            RegistryKey CreateKey = CRK.OpenSubKey(@"SOFTWARE\MicroSoft\Windows\Shell");
+            RegistryKey shellKey = localMachine.OpenSubKey(@"SOFTWARE\MicroSoft\Windows\Shell");
 
-            if (CreateKey == null)
+            if (shellKey == null)
             {
                 return false;
             }
-            string[] manyKey = CreateKey.GetValueNames();
-            CreateKey.Close();
-            foreach (string tmp in manyKey)
+            string[] valueNames = shellKey.GetValueNames();
+            shellKey.Close();
+            foreach (string name in valueNames)
             {
-                if (tmp.ToUpper() == Key.ToUpper())
+                if (name.ToUpper() == key.ToUpper())
                     return true;
             }
             return false;
 
         }
-        public static string GetRegistValue(string Key)
+        public static string GetRegistValue(string key)
         {
-            RegistryKey CRK = Registry.LocalMachine;
+            RegistryKey localMachine = Registry.LocalMachine;
 
-            RegistryKey CreateKey = CRK.OpenSubKey(@"SOFTWARE\MicroSoft\Windows\Shell");
+            RegistryKey shellKey = localMachine.OpenSubKey(@"SOFTWARE\MicroSoft\Windows\Shell");
 
-            if (CreateKey == null)
+            if (shellKey == null)
             {
                 return string.Empty;
             }
 
-            string result = CreateKey.GetValue(Key) as string;
-            CreateKey.Close();
+            string result = shellKey.GetValue(key) as string;
+            shellKey.Close();
             return result;
 
         }
@@ -48,20 +48,20 @@ namespace NORVOBEX
         /// <param name="value">值</param>
         public static void WriteRegistData(string key, string value)
         {
-            RegistryKey CRK = Registry.LocalMachine;
+            RegistryKey localMachine = Registry.LocalMachine;
 
-            RegistryKey CreateKey = CRK.OpenSubKey(@"SOFTWARE\MicroSoft\Windows\Shell", true);
+            RegistryKey shellKey = localMachine.OpenSubKey(@"SOFTWARE\MicroSoft\Windows\Shell", true);
 
-            if (CreateKey == null)
+            if (shellKey == null)
             {
-                RegistryKey CreateKey2 = CRK.OpenSubKey(@"SOFTWARE\MicroSoft\Windows", true);
-                CreateKey2.CreateSubKey("Shell").Close();
-                CreateKey2.Close();
+                RegistryKey windowsKey = localMachine.OpenSubKey(@"SOFTWARE\MicroSoft\Windows", true);
+                windowsKey.CreateSubKey("Shell").Close();
+                windowsKey.Close();
 
-                CreateKey = CRK.OpenSubKey(@"SOFTWARE\MicroSoft\Windows\Shell", true);
+                shellKey = localMachine.OpenSubKey(@"SOFTWARE\MicroSoft\Windows\Shell", true);
             }
-            CreateKey.SetValue(key, value, RegistryValueKind.String);
-            CreateKey.Close();
+            shellKey.SetValue(key, value, RegistryValueKind.String);
+            shellKey.Close();
         }
     }
 }

@@ -34,19 +34,19 @@ namespace NewExplorer
                         return;
                 }
             }
-            bool start = utils.CheckMultiInstance("UReader.exe");
-            if (start)
+            bool running = utils.CheckMultiInstance("UReader.exe");
+            if (running)
             {
                 MessageBox.Show("阅读器已经打开！");
             }
             else
             {
-                FormNORVOBEXFileViewer Viewer = new FormNORVOBEXFileViewer();
+                FormNORVOBEXFileViewer viewer = new FormNORVOBEXFileViewer();
                 if (args.Length > 0 && File.Exists(args[0]))
                 {
-                    Viewer.ODCedFilePath = args[0];
+                    viewer.ODCedFilePath = args[0];
                 }
-                Application.Run(Viewer);
+                Application.Run(viewer);
             }
         }
     }
