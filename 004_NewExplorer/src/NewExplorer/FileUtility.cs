@@ -9,7 +9,7 @@ namespace NewExplorer
 
         public static IntPtr GetHWndOfApp(string fileName, ref string windowTitle)
         {
-            IntPtr hWnd = new IntPtr(0); ;
+            IntPtr hWnd = IntPtr.Zero;
             if (IsExcel(fileName))
             {
                 hWnd = GetExcelAppWindow(fileName, ref windowTitle);
@@ -29,7 +29,7 @@ namespace NewExplorer
         /// </summary>
         public static IntPtr GetHWndOfApp(string fileName)
         {
-            IntPtr hWnd = new IntPtr(0); ;
+            IntPtr hWnd = IntPtr.Zero;
             if (IsExcel(fileName))
             {
                 hWnd = GetExcelAppWindow();
@@ -78,8 +78,7 @@ namespace NewExplorer
         /// <param name="fileName">文件全名</param>
         public static bool IsOfficeFile(string fileName)
         {
-            bool result = IsWord(fileName) || IsPPT(fileName) || IsExcel(fileName);
-            return result;
+            return IsWord(fileName) || IsPPT(fileName) || IsExcel(fileName);
         }
         /// <summary>
         /// 是否是Word文件
@@ -110,12 +109,12 @@ namespace NewExplorer
         /// </summary>
         public static IntPtr GetWordAppWindow(string fileName, ref string winTitle)
         {
-            string dowName = "{0} [兼容模式] - Microsoft Word";
-            string dowName2 = "{0} - Microsoft Word";
-            dowName = string.Format(dowName, fileName);
-            dowName2 = string.Format(dowName2, fileName);
+            string windowName = "{0} [兼容模式] - Microsoft Word";
+            string windowName2 = "{0} - Microsoft Word";
+            windowName = string.Format(windowName, fileName);
+            windowName2 = string.Format(windowName2, fileName);
             return FindWindow(new string[] { "OpusApp" },
-                new string[] { dowName, dowName2 }, ref winTitle);
+                new string[] { windowName, windowName2 }, ref winTitle);
         }
 
         #endregion
@@ -145,9 +144,7 @@ namespace NewExplorer
         /// </summary>
         private static IntPtr GetPPTAppWindow()
         {
-            IntPtr hWnd;
-            hWnd = User.FindWindow("PP12FrameClass", null);
-            return hWnd;
+            return User.FindWindow("PP12FrameClass", null);
         }
 
         /// <summary>
@@ -155,33 +152,33 @@ namespace NewExplorer
         /// </summary>
         private static IntPtr GetPPTAppWindow(string fileName, ref string winTitle)
         {
-            string dowName = "{0} [兼容模式] - Microsoft PowerPoint";
-            string dowName2 = "{0} - Microsoft PowerPoint";
+            string windowName = "{0} [兼容模式] - Microsoft PowerPoint";
+            string windowName2 = "{0} - Microsoft PowerPoint";
             IntPtr hWnd = IntPtr.Zero;
             if (hWnd == IntPtr.Zero)
             {
-                dowName = "{0} [兼容模式]";
-                dowName2 = "{0}";
-                dowName = string.Format(dowName, fileName);
-                dowName2 = string.Format(dowName2, fileName);
+                windowName = "{0} [兼容模式]";
+                windowName2 = "{0}";
+                windowName = string.Format(windowName, fileName);
+                windowName2 = string.Format(windowName2, fileName);
                 hWnd = FindWindow(new string[] { "MS-SDIb" },
-                    new string[] { dowName, dowName2 }, ref winTitle);
+                    new string[] { windowName, windowName2 }, ref winTitle);
             }
             if (hWnd == IntPtr.Zero)
             {
-                dowName = "{0} [兼容模式] - Microsoft PowerPoint";
-                dowName2 = "{0} - Microsoft PowerPoint";
-                string dowName3 = "Microsoft PowerPoint - [{0} [兼容模式]]";
-                string dowName4 = "Microsoft PowerPoint - [{0}]";
-                dowName = string.Format(dowName, fileName);
-                dowName2 = string.Format(dowName2, fileName);
-                dowName3 = string.Format(dowName3, fileName);
-                dowName4 = string.Format(dowName4, fileName);
+                windowName = "{0} [兼容模式] - Microsoft PowerPoint";
+                windowName2 = "{0} - Microsoft PowerPoint";
+                string windowName3 = "Microsoft PowerPoint - [{0} [兼容模式]]";
+                string windowName4 = "Microsoft PowerPoint - [{0}]";
+                windowName = string.Format(windowName, fileName);
+                windowName2 = string.Format(windowName2, fileName);
+                windowName3 = string.Format(windowName3, fileName);
+                windowName4 = string.Format(windowName4, fileName);
 
                 hWnd = FindWindow(new string[] { "PP12FrameClass" ,
                 "PP11FrameClass","PP10FrameClas","PP9FrameClass","PP97FrameClass","PP7FrameClass"
             },
-                     new string[] { dowName, dowName2, dowName3, dowName4 }, ref winTitle);
+                     new string[] { windowName, windowName2, windowName3, windowName4 }, ref winTitle);
             }
             return hWnd;
         }
@@ -212,45 +209,43 @@ namespace NewExplorer
         public static IntPtr GetExcelAppWindow()
 
         {
-            IntPtr hWnd;
-            hWnd = User.FindWindow("XLMAIN", null);
-            return hWnd;
+            return User.FindWindow("XLMAIN", null);
         }
         /// <summary>
         /// 定位相应Excel
         /// </summary>
         public static IntPtr GetExcelAppWindow(string fileName, ref string winTitle)
         {
-            string dowName = "{0} [兼容模式] - Microsoft Excel";
-            string dowName2 = "{0} - Microsoft Excel";
-            string dowName3 = "Microsoft Excel - {0}  [兼容模式]";
-            string dowName4 = "Microsoft Excel - {0}";
+            string windowName = "{0} [兼容模式] - Microsoft Excel";
+            string windowName2 = "{0} - Microsoft Excel";
+            string windowName3 = "Microsoft Excel - {0}  [兼容模式]";
+            string windowName4 = "Microsoft Excel - {0}";
             IntPtr hWnd = IntPtr.Zero;
             if (hWnd == IntPtr.Zero)
             {
-                dowName = "{0}  [兼容模式]";
-                dowName2 = "{0}";
-                dowName = string.Format(dowName, fileName);
-                dowName2 = string.Format(dowName2, fileName);
+                windowName = "{0}  [兼容模式]";
+                windowName2 = "{0}";
+                windowName = string.Format(windowName, fileName);
+                windowName2 = string.Format(windowName2, fileName);
                 hWnd = FindWindow(new string[] { "MS-SDIb" },
-                    new string[] { dowName, dowName2 }, ref winTitle);
+                    new string[] { windowName, windowName2 }, ref winTitle);
             }
             if (hWnd == IntPtr.Zero)
             {
 
-                dowName = "{0} [兼容模式] - Microsoft Excel";
-                dowName2 = "{0} - Microsoft Excel";
-                dowName3 = "Microsoft Excel - {0}  [兼容模式]";
-                dowName4 = "Microsoft Excel - {0}";
-                dowName = string.Format(dowName, fileName);
-                dowName2 = string.Format(dowName2, fileName);
-                dowName3 = string.Format(dowName3, fileName);
-                dowName4 = string.Format(dowName4, fileName);
+                windowName = "{0} [兼容模式] - Microsoft Excel";
+                windowName2 = "{0} - Microsoft Excel";
+                windowName3 = "Microsoft Excel - {0}  [兼容模式]";
+                windowName4 = "Microsoft Excel - {0}";
+                windowName = string.Format(windowName, fileName);
+                windowName2 = string.Format(windowName2, fileName);
+                windowName3 = string.Format(windowName3, fileName);
+                windowName4 = string.Format(windowName4, fileName);
 
                 hWnd = FindWindow(new string[] { "XLMAIN" ,
                 
             },
-                     new string[] { dowName, dowName2, dowName3, dowName4 }, ref winTitle);
+                     new string[] { windowName, windowName2, windowName3, windowName4 }, ref winTitle);
             }
             return hWnd;
         }
@@ -291,32 +286,32 @@ namespace NewExplorer
         {
             RegistryKey rk = Microsoft.Win32.Registry.ClassesRoot;
 
-            RegistryKey the_Reader = rk.OpenSubKey(fileType, true);
-            if (the_Reader == null)
+            RegistryKey typeKey = rk.OpenSubKey(fileType, true);
+            if (typeKey == null)
             {
-                the_Reader = rk.CreateSubKey(fileType);
+                typeKey = rk.CreateSubKey(fileType);
             }
-            if (the_Reader == null)
+            if (typeKey == null)
             {
                 rk.Close();
                 return;
             }
-            the_Reader.SetValue("", fileDesc, RegistryValueKind.String);
+            typeKey.SetValue("", fileDesc, RegistryValueKind.String);
 
-            RegistryKey icon = the_Reader.CreateSubKey("DefaultIcon");
+            RegistryKey icon = typeKey.CreateSubKey("DefaultIcon");
             if (icon == null)
             {
-                the_Reader.Close();
+                typeKey.Close();
                 rk.Close();
             }
             icon.SetValue("", exepath + ",0", RegistryValueKind.String);
             icon.Close();
 
 
-            RegistryKey shell = the_Reader.CreateSubKey("shell");
+            RegistryKey shell = typeKey.CreateSubKey("shell");
             if (shell == null)
             {
-                the_Reader.Close();
+                typeKey.Close();
                 rk.Close();
                 return;
             }
@@ -327,7 +322,7 @@ namespace NewExplorer
             if (open == null)
             {
                 shell.Close();
-                the_Reader.Close();
+                typeKey.Close();
                 rk.Close();
                 return;
             }
@@ -337,7 +332,7 @@ namespace NewExplorer
             {
                 open.Close();
                 shell.Close();
-                the_Reader.Close();
+                typeKey.Close();
                 rk.Close();
                 return;
             }
@@ -346,20 +341,20 @@ namespace NewExplorer
             command.Close();
             open.Close();
             shell.Close();
-            the_Reader.Close();
+            typeKey.Close();
 
 
 
 
-            RegistryKey the_exRead = rk.OpenSubKey(houzhui, true);
-            if (the_exRead == null)
+            RegistryKey extensionKey = rk.OpenSubKey(houzhui, true);
+            if (extensionKey == null)
             {
-                the_exRead = rk.CreateSubKey(houzhui);
+                extensionKey = rk.CreateSubKey(houzhui);
             }
-            if (the_exRead != null)
+            if (extensionKey != null)
             {
-                the_exRead.SetValue("", fileType, RegistryValueKind.String);
-                the_exRead.Close();
+                extensionKey.SetValue("", fileType, RegistryValueKind.String);
+                extensionKey.Close();
                 rk.Close();
                 return;
             }

@@ -12,13 +12,12 @@ namespace NewExplorer
         {
             RegistryKey rk = Microsoft.Win32.Registry.ClassesRoot;
             RegistryKey the_Reader = rk.OpenSubKey(@"Applications\AcroRD32.exe\shell\Read\command");
-            string ReaderVal = string.Empty;
             if (the_Reader == null)
             {
                 return string.Empty;
             }
 
-            ReaderVal = the_Reader.GetValue("").ToString();
+            string ReaderVal = the_Reader.GetValue("").ToString();
             the_Reader.Close();
             string abPath = ReaderVal.Substring(1, ReaderVal.IndexOf(@"""", 1) - 1);
             return abPath;
@@ -52,11 +51,7 @@ namespace NewExplorer
         }
         public static bool CheckMultiInstance(string pro)
         {
-            bool returnValue = false;
-            Process[] tmpPro = Process.GetProcessesByName("UReader");
-            if (tmpPro.Length > 1)
-                returnValue = true;
-            return returnValue;
+            return Process.GetProcessesByName("UReader").Length > 1;
         }
     }
 }

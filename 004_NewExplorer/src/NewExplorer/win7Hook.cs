@@ -45,8 +45,7 @@ namespace NewExplorer
         /// X64钩子开始启动
         /// </summary>
         public static IntPtr StartWin64() {
-            IntPtr hm64;
-             hm64 =  LoadLibrary("My64Hook.dll") ;
+            IntPtr hm64 = LoadLibrary("My64Hook.dll");
             IntPtr p = GetProcAddress(hm64, "InstallHook");
             IntPtr p2 = GetProcAddress(hm64, "Set32Handle");
 
@@ -63,17 +62,15 @@ namespace NewExplorer
         /// </summary>
         public static void  StopWin64()
         {
-            IntPtr hm;
-            hm = LoadLibrary("My64Hook.dll");
+            IntPtr hm = LoadLibrary("My64Hook.dll");
             IntPtr p2 = GetProcAddress(hm, "UninstallHook");
             UninstallHook();
             FreeLibrary(hm);
             for (int i = 0; i < 5; i++)
             {
-                IntPtr Mhwnd2 = (IntPtr)0;
-                Mhwnd2 = FindWindowW(null, "galralix is 32 bit");
-                if (Mhwnd2 != (IntPtr)0)
-                    SendMessage(Mhwnd2, WM_SYSCOMMAND, 61536U, (IntPtr)0);
+                IntPtr Mhwnd2 = FindWindowW(null, "galralix is 32 bit");
+                if (Mhwnd2 != IntPtr.Zero)
+                    SendMessage(Mhwnd2, WM_SYSCOMMAND, 61536U, IntPtr.Zero);
             }
         }
     }
