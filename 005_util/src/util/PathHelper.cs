@@ -128,11 +128,11 @@ namespace util
             get
             {
                 List<string> list = new List<string>();
-                int len = _driverLetters.Length;
+                int len = _driveLetters.Length;
                 DriveInfo[] drvs = DriveInfo.GetDrives();
                 for (int i = len - 1; i >= 0; i--)
                 {
-                    string letter = _driverLetters[i];
+                    string letter = _driveLetters[i];
                     bool find = false;
                     foreach (DriveInfo drv in drvs)
                     {
@@ -238,7 +238,7 @@ namespace util
         /// <summary>
         /// 重新刷新DevDos的缓存区
         /// </summary>
-        private static void ReFullDevDosCache()
+        private static void RefillDevDosCache()
         {
             int devsLen = devs.Length;
 
@@ -265,7 +265,7 @@ namespace util
 
             if (deviceName.Count() == 0)
             {
-                ReFullDevDosCache();
+                RefillDevDosCache();
                 deviceName = _DevDos.Values.Where(i => (DosDevice + "\\").StartsWith(i + "\\", StringComparison.CurrentCultureIgnoreCase));
                 if (deviceName.Count() == 0)
                     return null; // no device
@@ -294,7 +294,7 @@ namespace util
         /// <summary>
         /// 盘符列表
         /// </summary>
-        private readonly static string[] _driverLetters = new string[]{
+        private readonly static string[] _driveLetters = new string[]{
                 "A:",    "B:",    "C:",    "D:",    "E:",    "F:",  "G:",   "H:",   
                 "I:",    "J:",    "K:",    "L:",    "M:",    "N:",  "O:",   "P:",
               "Q:",    "R:",    "S:",    "T:",    "U:",    "V:",  "W:",   "X:",

@@ -150,7 +150,7 @@ namespace util
 
         private delegate bool CallBack(IntPtr hWnd, int lParam);
         [DllImport("user32", EntryPoint = "EnumWindows")]
-        private static extern int EnumWindows(CallBack x, int y);
+        private static extern int EnumWindows(CallBack callback, int lParam);
         private static string _mainWindowText = string.Empty;
         /// <summary>
         /// 显示一个进程的窗口
@@ -167,7 +167,7 @@ namespace util
             {
                 CallBack myCallBack = new CallBack(FindAppWindow);
                 EnumWindows(myCallBack, instance.Id);
-                hWnd = _runningWindows;
+                hWnd = _runningWindow;
             }
 
             //Restore the program if it is minimized to the Taskbar
@@ -177,14 +177,14 @@ namespace util
             return true;
         }
 
-        private static IntPtr _runningWindows;
+        private static IntPtr _runningWindow;
         private static bool FindAppWindow(IntPtr hwnd, int pid)
         {
             StringBuilder title = new StringBuilder(200);
             Win32.User.GetWindowText(hwnd, title, 200);
             if (title.ToString() == _mainWindowText)
             {
-                _runningWindows = hwnd;
+                _runningWindow = hwnd;
             }
             return true;
         }

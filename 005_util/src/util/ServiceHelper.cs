@@ -69,9 +69,9 @@ namespace util
         /// <returns></returns>
         public static bool IsExists(string serviceName)
         {
-            ServiceController[] controlls = ServiceController.GetServices();
-            int count = controlls.Count(s => s.ServiceName.Equals(serviceName, StringComparison.CurrentCultureIgnoreCase));
-            foreach (ServiceController controller in controlls)
+            ServiceController[] controllers = ServiceController.GetServices();
+            int count = controllers.Count(s => s.ServiceName.Equals(serviceName, StringComparison.CurrentCultureIgnoreCase));
+            foreach (ServiceController controller in controllers)
                 controller.Dispose();
             if (count != 0)
                 return true;

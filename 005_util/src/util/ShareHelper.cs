@@ -223,33 +223,32 @@ namespace util
         /// </summary>
         public static bool CancelSimpleFileShare()
         {
-            RegistryKey stream;
             // Opened writable, which needs write access to HKLM; a null key returns false.
-            stream = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Control\\Lsa", true);
-            if (stream == null)
+            RegistryKey lsaKey = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Control\\Lsa", true);
+            if (lsaKey == null)
             {
                 return false;
             }
             // Writing 0 turns guest sharing off; the value is read back to confirm the write took
             // effect.
-            stream.SetValue("forceguest", (object)0, RegistryValueKind.DWord);
-            stream.Flush();
-            object value = stream.GetValue("forceguest");
+            lsaKey.SetValue("forceguest", 0, RegistryValueKind.DWord);
+            lsaKey.Flush();
+            object value = lsaKey.GetValue("forceguest");
             // A missing or non-numeric value makes the parse throw, which returns false.
             try
             {
                 if (int.Parse(value.ToString()) == 0)
                 {
-                    stream.Close();
+                    lsaKey.Close();
                     return true;
                 }
             }
             catch
             {
-                stream.Close();
+                lsaKey.Close();
                 return false;
             }
-            stream.Close();
+            lsaKey.Close();
             return false;
         }
         /// <summary>
@@ -257,30 +256,29 @@ namespace util
         /// </summary>
         public static bool UseSimpleFileShare()
         {
-            RegistryKey stream;
-            stream = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Control\\Lsa", true);
-            if (stream == null)
+            RegistryKey lsaKey = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Control\\Lsa", true);
+            if (lsaKey == null)
             {
                 return false;
             }
             // Same as CancelSimpleFileShare but writes 1; true only when 1 reads back.
-            stream.SetValue("forceguest", (object)1, RegistryValueKind.DWord);
-            stream.Flush();
-            object value = stream.GetValue("forceguest");
+            lsaKey.SetValue("forceguest", 1, RegistryValueKind.DWord);
+            lsaKey.Flush();
+            object value = lsaKey.GetValue("forceguest");
             try
             {
                 if (int.Parse(value.ToString()) == 1)
                 {
-                    stream.Close();
+                    lsaKey.Close();
                     return true;
                 }
             }
             catch
             {
-                stream.Close();
+                lsaKey.Close();
                 return false;
             }
-            stream.Close();
+            lsaKey.Close();
             return false;
         }
         /// <summary>
@@ -293,13 +291,13 @@ namespace util
             // and a missing value throws inside the try and leaves true.
             bool flag = true;
 
-            RegistryKey stream = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Control\\Lsa");
-            if (stream != null)
+            RegistryKey lsaKey = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Control\\Lsa");
+            if (lsaKey != null)
             {
-                object obj2 = stream.GetValue("forceguest");
+                object value = lsaKey.GetValue("forceguest");
                 try
                 {
-                    if (int.Parse(obj2.ToString()) == 0)
+                    if (int.Parse(value.ToString()) == 0)
                     {
                         flag = false;
                     }
@@ -308,7 +306,7 @@ namespace util
                 {
                 }
             }
-            stream.Close();
+            lsaKey.Close();
             return flag;
 
         }
