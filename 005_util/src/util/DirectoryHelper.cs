@@ -96,8 +96,7 @@ namespace util
             foreach (DirectoryInfo d in dis)
             {
                 //递归调用这个方法把每个子文件夹台长度加到父文件夹台长度里
-                long lx = GetDirSize(d.FullName);
-                result += lx;
+                result += GetDirSize(d.FullName);
             }
             return result;
         }

@@ -24,8 +24,7 @@ namespace util
             int pos = diskName.LastIndexOf(")");
             if (pos == -1){return diskName;}
             pos = diskName.LastIndexOf("(");
-            string result = diskName.Substring(pos + 1, 2);
-            return result;
+            return diskName.Substring(pos + 1, 2);
         }
 
         /// <summary>
@@ -165,9 +164,9 @@ namespace util
             {
                 Dictionary<string, string> result = new Dictionary<string, string>();
                 ManagementObjectSearcher searcher = new ManagementObjectSearcher("select DeviceID,VolumeName from Win32_LogicalDisk where Size != null and DriveType=2 and (MediaType=null or MediaType=11)");
-                using (ManagementObjectCollection resutls = searcher.Get())
+                using (ManagementObjectCollection results = searcher.Get())
                 {
-                    foreach (ManagementObject mo in resutls)
+                    foreach (ManagementObject mo in results)
                     {
                         string name = mo["VolumeName"].ToString();
                         // An unlabeled volume is shown under the default removable-disk name.
@@ -250,14 +249,14 @@ namespace util
         {
             string[] drives = DiskHelper.AvaliableLogicalDrivesOfLocalHDD;
 
-            long[] sizs = new long[drives.Length];
+            long[] sizes = new long[drives.Length];
             for (int i = 0; i < drives.Length; i++)
             {
                 DriveInfo info = new DriveInfo(drives[i]);
-                sizs[i] = info.TotalFreeSpace;
+                sizes[i] = info.TotalFreeSpace;
             }
             // Sorts drives by free space ascending, keeping the two arrays aligned.
-            Array.Sort(sizs, drives);  // 从小到大
+            Array.Sort(sizes, drives);  // 从小到大
             string result = string.Empty;
             // Walks from most free space down and stops at the first drive that is not the system
             // drive; when every drive is the system drive, the last one checked, the one with
@@ -276,8 +275,8 @@ namespace util
         /// </summary>
         public static void HideDrive(string driveID)
         {
-            RegistryKey hkml = Registry.CurrentUser;
-            RegistryKey regSubKey = hkml.OpenSubKey("Software\\MicroSoft\\Windows\\CurrentVersion\\Policies\\Explorer", true);
+            RegistryKey hkcu = Registry.CurrentUser;
+            RegistryKey regSubKey = hkcu.OpenSubKey("Software\\MicroSoft\\Windows\\CurrentVersion\\Policies\\Explorer", true);
             // NoDrives is a bitmask with one bit per letter; a missing value counts as 0, nothing
             // hidden.
             int oldValue = (int)regSubKey.GetValue("NoDrives", 0); //原先隐藏的值，默认为0
@@ -286,7 +285,7 @@ namespace util
             // OR sets only this drive's bit and leaves the other hidden drives as they are.
             regSubKey.SetValue("NoDrives", (oldValue | valueForDrive));
             regSubKey.Close();
-            hkml.Close();
+            hkcu.Close();
         }
 
         /// <summary>
@@ -294,15 +293,15 @@ namespace util
         /// </summary>
         public static void UnHideDrive(string driveID)
         {
-            RegistryKey hkml = Registry.CurrentUser;
-            RegistryKey regSubKey = hkml.OpenSubKey("Software\\MicroSoft\\Windows\\CurrentVersion\\Policies\\Explorer", true);
+            RegistryKey hkcu = Registry.CurrentUser;
+            RegistryKey regSubKey = hkcu.OpenSubKey("Software\\MicroSoft\\Windows\\CurrentVersion\\Policies\\Explorer", true);
             int oldValue = (int)regSubKey.GetValue("NoDrives", 0);//原先隐藏的值，默认为0
             int valueForDrive = GetValueForDrive(driveID);//需要隐藏的某驱动器对应的值
 
             // AND with the complement clears only this drive's bit.
             regSubKey.SetValue("NoDrives", (oldValue & ~valueForDrive));
             regSubKey.Close();
-            hkml.Close();
+            hkcu.Close();
         }
 
         /// <summary>    
@@ -315,11 +314,10 @@ namespace util
             char[] i = driveID.ToCharArray();
             int DIndex = (int)i[0];
             // Bit index is the letter's offset from 'A': A gives 1, C gives 4, Z gives 2^25.
-            int result = (int)Math.Pow(2, DIndex - 65);
-            return result;
+            return (int)Math.Pow(2, DIndex - 65);
         }
 
-        private static readonly string[] driverLetters = new string[] {
+        private static readonly string[] driveLetters = new string[] {
             "A:", "B:", "C:", "D:", "E:", "F:", "G:",
             "H:", "I:", "J:", "K:", "L:", "M:", "N:",
             "O:", "P:", "Q:", "R:", "S:", "T:", "U:",
@@ -332,15 +330,15 @@ namespace util
         {
             List<string> result = new List<string>();
 
-            IEnumerable<string> drivers = DriveInfo.GetDrives().Select(i => i.Name);
-            int len = driverLetters.Length;
+            IEnumerable<string> drives = DriveInfo.GetDrives().Select(i => i.Name);
+            int len = driveLetters.Length;
 
             // Scanning from Z back to A puts the highest free letters first in the result.
             for (int i = (len - 1); i >= 0; i--)
             {
-                string drive = driverLetters[i];
+                string drive = driveLetters[i];
                 bool flag = false;
-                foreach (string str in drivers)
+                foreach (string str in drives)
                 {
                     // DriveInfo names look like "D:\", so a prefix match on "D:" finds the letter.
                     if(str.StartsWith(drive))
@@ -428,23 +426,18 @@ namespace util
             ManagementObjectSearcher mos = new ManagementObjectSearcher(strNum);
             foreach (ManagementObject mo in mos.Get())
             {
-                string type = mo["InterfaceType"].ToString();
-                return type;
+                return mo["InterfaceType"].ToString();
             }
             return string.Empty;
         }
 
         private static string getValueInQuotes(string inValue)
         {
-            string strValue = "";
-            int Indx1 = 0;
-            int Indx2 = 0;
-            Indx1 = inValue.IndexOf("\"");
-            Indx2 = inValue.IndexOf("\"", Indx1 + 1);
+            int Indx1 = inValue.IndexOf("\"");
+            int Indx2 = inValue.IndexOf("\"", Indx1 + 1);
             // Returns the text between the first two double quotes; WMI reference paths quote the
             // key value this way.
-            strValue = inValue.Substring(Indx1 + 1, Indx2 - Indx1 - 1);
-            return strValue;
+            return inValue.Substring(Indx1 + 1, Indx2 - Indx1 - 1);
         }
     }
 }

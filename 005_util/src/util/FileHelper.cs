@@ -99,7 +99,7 @@ namespace util
             // With SHGFI_USEFILEATTRIBUTES and the normal attribute, the type name comes from the
             // extension alone, so path need not exist.
             FileHelper.SHGetFileInfo(path,
-                                    128,
+                                    (int)FileAttributeFlags.FILE_ATTRIBUTE_NORMAL,
                                     ref shfi,
                                     Marshal.SizeOf(shfi),
                                     (int)GetFileInfoFlags.SHGFI_TYPENAME | (int)GetFileInfoFlags.SHGFI_USEFILEATTRIBUTES

@@ -65,7 +65,6 @@ namespace util
                 flags
                 );
 
-            Icon.FromHandle(shfi.hIcon);	// Load the icon from an HICON handle
             // FromHandle does not take ownership of the handle. The clone is a separate copy, so
             // destroying the handle afterwards leaves the returned icon usable.
             Icon icon = (Icon)Icon.FromHandle(shfi.hIcon).Clone();
@@ -96,7 +95,6 @@ namespace util
                 flags
                 );
 
-            Icon.FromHandle(shfi.hIcon);	// Load the icon from an HICON handle
             Icon icon = (Icon)Icon.FromHandle(shfi.hIcon).Clone();
             User32.DestroyIcon(shfi.hIcon);		// Cleanup
             return icon;
@@ -121,7 +119,6 @@ namespace util
                 flags
                 );
 
-            Icon.FromHandle(shfi.hIcon);	// Load the icon from an HICON handle
             Icon icon = (Icon)Icon.FromHandle(shfi.hIcon).Clone();
             User32.DestroyIcon(shfi.hIcon);		// Cleanup
             return icon;

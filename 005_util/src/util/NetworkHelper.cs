@@ -217,7 +217,6 @@ namespace util
                 // server failed, TimeString is empty, tokens[1] throws, and the outer catch
                 // returns tick 0 (DateTime.MinValue).
                 String[] tokens = TimeString.Split(' '); //按空格隔开
-                dt = new DateTime();
                 dt = DateTime.Parse(tokens[1] + " " + tokens[2]);
                 // The parsed value is treated as UTC and converted to local time.
                 dt = TimeZone.CurrentTimeZone.ToLocalTime(dt);//获取本地时间

@@ -97,7 +97,7 @@ namespace util
         {
             int entriesRead, totalEntries, resumeHandle;
             IntPtr bufPtr;
-            List<string> userx = new List<string>();
+            List<string> userNames = new List<string>();
 
 
             // Level 0 must match USER_INFO_0, which holds only the name. FILTER_NORMAL_ACCOUNT
@@ -114,7 +114,7 @@ namespace util
                     // size: one pointer, 8 bytes in a 64-bit process and 4 in a 32-bit one. Going
                     // through long keeps the address whole in both.
                     offset = (IntPtr)((long)offset + Marshal.SizeOf(typeof(USER_INFO_0)));
-                    userx.Add(temp.Username);
+                    userNames.Add(temp.Username);
 
                 }                                                  //获取当前机器所有用户名
                 // The buffer comes from NetUserEnum and must be released with NetApiBufferFree.
@@ -122,7 +122,7 @@ namespace util
                 NetApiBufferFree(bufPtr);
             }
 
-            return userx.ToArray();
+            return userNames.ToArray();
         }
 
         #endregion 列出所有用户
@@ -196,9 +196,7 @@ namespace util
                 {
                     if (child.SchemaClassName == "User")
                     {
-                        string name = child.Name;
-                        object item = child.Properties;
-                        userNames.Add(name);
+                        userNames.Add(child.Name);
                     }
                     child.Dispose();
                 }

@@ -91,7 +91,7 @@ namespace util
 
                 Win32.MOUSEHOOKSTRUCT hookMsg = (Win32.MOUSEHOOKSTRUCT)Marshal.PtrToStructure(lParam, typeof(Win32.MOUSEHOOKSTRUCT));
 
-                if (wParam == 0x203 && (IntPtr)hookMsg.hwnd == User.GetDesktopWindow())//WM_LBUTTONDBLCLK
+                if (wParam == 0x203 && hookMsg.hwnd == User.GetDesktopWindow())//WM_LBUTTONDBLCLK
                 {
                     return 1;
                 }
