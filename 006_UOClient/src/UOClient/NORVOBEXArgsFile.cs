@@ -60,8 +60,7 @@ namespace UOClient {
 
         public string Password {
             get {
-                string str = iniFile.ReadString(defaultSection, _keyOfOpenPwd, string.Empty);
-                return str;
+                return iniFile.ReadString(defaultSection, _keyOfOpenPwd, string.Empty);
             }
             set {
                 // Null or empty removes the key, and the getter then returns an empty string.
@@ -132,8 +131,7 @@ namespace UOClient {
 
         public int OpenTimes {
             get {
-                int num = iniFile.ReadInt(defaultSection, _keyOfOpenTimes, 0);
-                return num;
+                return iniFile.ReadInt(defaultSection, _keyOfOpenTimes, 0);
             }
             set {
                 // Zero and negative values remove the key, and a missing key reads as 0, so both
@@ -205,8 +203,7 @@ namespace UOClient {
         /// </summary>
         public string GALRALIXFile {
             get {
-                string path = iniFile.ReadString(defaultSection, _keyOfGALRALIXFile, string.Empty);
-                return path;
+                return iniFile.ReadString(defaultSection, _keyOfGALRALIXFile, string.Empty);
             }
             set {
                 iniFile.WriteString(defaultSection, _keyOfGALRALIXFile, value);
@@ -221,16 +218,14 @@ namespace UOClient {
                 string str = iniFile.ReadString(defaultSection, _keyOfOutFiles, string.Empty);
                 // File names must not contain ';'. Empty entries are dropped, so a missing key
                 // gives an empty array.
-                string[] strs = str.Split(new char[] { _spliterOfFiles }, StringSplitOptions.RemoveEmptyEntries);
-                return strs;
+                return str.Split(new char[] { _spliterOfFiles }, StringSplitOptions.RemoveEmptyEntries);
             }
             set {
-                string str = util.StringHelper.UnSplit(value, _spliterOfFiles);
-                iniFile.WriteString(defaultSection, _keyOfOutFiles, str);
+                iniFile.WriteString(defaultSection, _keyOfOutFiles, util.StringHelper.UnSplit(value, _spliterOfFiles));
             }
         }
 
-        public bool NeddMailOut {
+        public bool NeedMailOut {
             get {
                 // Re-reads the file on every call.
                 if (MailReceivers.Count == 0) {
@@ -257,23 +252,20 @@ namespace UOClient {
 
         public string SmtpHost {
             get {
-                string str = iniFile.ReadString(smtpSection, "Host", string.Empty);
-                return str;
+                return iniFile.ReadString(smtpSection, "Host", string.Empty);
             }
         }
 
         public int SmtpPort {
             get {
                 // Returns 0 when Port is missing.
-                int num = iniFile.ReadInt(smtpSection, "Port", 0);
-                return num;
+                return iniFile.ReadInt(smtpSection, "Port", 0);
             }
         }
 
         public string SmtpUsername {
             get {
-                string str = iniFile.ReadString(smtpSection, "UserName", string.Empty);
-                return str;
+                return iniFile.ReadString(smtpSection, "UserName", string.Empty);
             }
         }
 
