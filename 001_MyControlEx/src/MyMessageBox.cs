@@ -245,12 +245,12 @@ namespace MyControlEx
             }
 
             // This is 1, 2 or 3. The default case below assumes three captions.
-            int num = btStrArray.Length;
+            int buttonCount = btStrArray.Length;
 
             // For example, with Width 260 and 40 px buttons, two buttons sit at 80 and 140, a 20
             // px gap. Three buttons sit at 60, 110 and 160, with 10 px gaps.
             int space = 10; // 按钮之间的间距
-            switch (num)
+            switch (buttonCount)
             {
                 case 1:
                     button2.Visible = false;
