@@ -683,36 +683,36 @@ namespace NORVOBEXLib2
                 System.DateTime local = new System.DateTime(2012, 1, 2);
                 try
                 {
-                    string[,] strArray = new string[14, 2];
-                    int[] numArray = new int[] { 2, 3, 4, 8, 9, 6, 11, 5, 10, 0, 1, 7, 12 };
-                    strArray[0, 0] = "time-a.nist.gov";
-                    strArray[0, 1] = "129.6.15.28";
-                    strArray[1, 0] = "time-b.nist.gov";
-                    strArray[1, 1] = "129.6.15.29";
-                    strArray[2, 0] = "time-a.timefreq.bldrdoc.gov";
-                    strArray[2, 1] = "132.163.4.101";
-                    strArray[3, 0] = "time-b.timefreq.bldrdoc.gov";
-                    strArray[3, 1] = "132.163.4.102";
-                    strArray[4, 0] = "time-c.timefreq.bldrdoc.gov";
-                    strArray[4, 1] = "132.163.4.103";
-                    strArray[5, 0] = "utcnist.colorado.edu";
-                    strArray[5, 1] = "128.138.140.44";
-                    strArray[6, 0] = "time.nist.gov";
-                    strArray[6, 1] = "192.43.244.18";
-                    strArray[7, 0] = "time-nw.nist.gov";
-                    strArray[7, 1] = "131.107.1.10";
-                    strArray[8, 0] = "nist1.symmetricom.com";
-                    strArray[8, 1] = "69.25.96.13";
-                    strArray[9, 0] = "nist1-dc.glassey.com";
-                    strArray[9, 1] = "216.200.93.8";
-                    strArray[10, 0] = "nist1-ny.glassey.com";
-                    strArray[10, 1] = "208.184.49.9";
-                    strArray[11, 0] = "nist1-sj.glassey.com";
-                    strArray[11, 1] = "207.126.98.204";
-                    strArray[12, 0] = "nist1.aol-ca.truetime.com";
-                    strArray[12, 1] = "207.200.81.113";
-                    strArray[13, 0] = "nist1.aol-va.truetime.com";
-                    strArray[13, 1] = "64.236.96.53";
+                    string[,] timeServers = new string[14, 2];
+                    int[] order = new int[] { 2, 3, 4, 8, 9, 6, 11, 5, 10, 0, 1, 7, 12 };
+                    timeServers[0, 0] = "time-a.nist.gov";
+                    timeServers[0, 1] = "129.6.15.28";
+                    timeServers[1, 0] = "time-b.nist.gov";
+                    timeServers[1, 1] = "129.6.15.29";
+                    timeServers[2, 0] = "time-a.timefreq.bldrdoc.gov";
+                    timeServers[2, 1] = "132.163.4.101";
+                    timeServers[3, 0] = "time-b.timefreq.bldrdoc.gov";
+                    timeServers[3, 1] = "132.163.4.102";
+                    timeServers[4, 0] = "time-c.timefreq.bldrdoc.gov";
+                    timeServers[4, 1] = "132.163.4.103";
+                    timeServers[5, 0] = "utcnist.colorado.edu";
+                    timeServers[5, 1] = "128.138.140.44";
+                    timeServers[6, 0] = "time.nist.gov";
+                    timeServers[6, 1] = "192.43.244.18";
+                    timeServers[7, 0] = "time-nw.nist.gov";
+                    timeServers[7, 1] = "131.107.1.10";
+                    timeServers[8, 0] = "nist1.symmetricom.com";
+                    timeServers[8, 1] = "69.25.96.13";
+                    timeServers[9, 0] = "nist1-dc.glassey.com";
+                    timeServers[9, 1] = "216.200.93.8";
+                    timeServers[10, 0] = "nist1-ny.glassey.com";
+                    timeServers[10, 1] = "208.184.49.9";
+                    timeServers[11, 0] = "nist1-sj.glassey.com";
+                    timeServers[11, 1] = "207.126.98.204";
+                    timeServers[12, 0] = "nist1.aol-ca.truetime.com";
+                    timeServers[12, 1] = "207.200.81.113";
+                    timeServers[13, 0] = "nist1.aol-va.truetime.com";
+                    timeServers[13, 1] = "64.236.96.53";
                     int port = TIME_SERVER == null ? 13 : TIME_SERVER.Port;
                     string hostAddress;
                     byte[] buffer = new byte[1024];
@@ -721,7 +721,7 @@ namespace NORVOBEXLib2
                     string strData = "";
                     for (int i = 0; i < (TIME_SERVER == null ? 13 : 1); i++)
                     {
-                        hostAddress = TIME_SERVER == null ? strArray[numArray[i], 1] : TIME_SERVER.Address.ToString();
+                        hostAddress = TIME_SERVER == null ? timeServers[order[i], 1] : TIME_SERVER.Address.ToString();
                         try
                         {
                             tc = new System.Net.Sockets.TcpClient();
