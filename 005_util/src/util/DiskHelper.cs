@@ -337,17 +337,17 @@ namespace util
             for (int i = (len - 1); i >= 0; i--)
             {
                 string drive = driveLetters[i];
-                bool flag = false;
+                bool used = false;
                 foreach (string str in drives)
                 {
                     // DriveInfo names look like "D:\", so a prefix match on "D:" finds the letter.
                     if(str.StartsWith(drive))
                     {
-                        flag = true;
+                        used = true;
                         break;
                     }
                 }
-                if (!flag)
+                if (!used)
                 {  result.Add(drive); }
             }
             return result.ToArray();

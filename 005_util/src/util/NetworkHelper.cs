@@ -125,7 +125,7 @@ namespace util
                 string[,] TimeServers = new string[14, 2];
                 // Order in which rows of TimeServers are tried; only the IP column is used to
                 // connect.
-                int[] IPs = { 2, 3, 4, 8, 9, 6, 11, 5, 10, 0, 1, 7, 12 };
+                int[] order = { 2, 3, 4, 8, 9, 6, 11, 5, 10, 0, 1, 7, 12 };
 
                 TimeServers[0, 0] = "time-a.nist.gov";
                 TimeServers[0, 1] = "129.6.15.28";
@@ -179,7 +179,7 @@ namespace util
 
                 for (int i = 0; i < (TIME_SERVER == null ? 13 : 1); ++i)//connect servers
                 {
-                    NIST = TIME_SERVER == null ? TimeServers[IPs[i], 1] : TIME_SERVER.Address.ToString();
+                    NIST = TIME_SERVER == null ? TimeServers[order[i], 1] : TIME_SERVER.Address.ToString();
                     try
                     {
                         Console.WriteLine("[DEBUG]Getting time from {0}", NIST);

@@ -104,7 +104,7 @@ namespace util
         /// <returns>成功返回true 失败返回false</returns>  
         public static bool Share(this DirectoryInfo Directory, string ShareName, string UserName)
         {
-            bool flag = false;
+            bool shared = false;
 
             //为共享文件夹添加访问用户及权限  
             DirectorySecurity dSecurity = Directory.GetAccessControl(AccessControlSections.Access);
@@ -148,12 +148,12 @@ namespace util
             if ((uint)NetError.NERR_Success == retVal
               || (uint)NetError.NERR_DuplicateShare == retVal)
             {
-                flag = true;
+                shared = true;
             }
 
             //释放存储  
             pinnedData.Free();
-            return flag;
+            return shared;
         }
 
         public static void GetSharedFolders()
@@ -289,7 +289,7 @@ namespace util
         {
             // Defaults to true: only a value that parses to exactly 0 reports guest sharing off,
             // and a missing value throws inside the try and leaves true.
-            bool flag = true;
+            bool usingSimpleShare = true;
 
             RegistryKey lsaKey = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Control\\Lsa");
             if (lsaKey != null)
@@ -299,7 +299,7 @@ namespace util
                 {
                     if (int.Parse(value.ToString()) == 0)
                     {
-                        flag = false;
+                        usingSimpleShare = false;
                     }
                 }
                 catch
@@ -307,7 +307,7 @@ namespace util
                 }
             }
             lsaKey.Close();
-            return flag;
+            return usingSimpleShare;
 
         }
     }
