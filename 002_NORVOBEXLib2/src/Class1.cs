@@ -302,7 +302,7 @@ namespace NORVOBEXLib2
                     BinaryReader flvBr = new BinaryReader(flvFs);
                     
                     file_offsets[docCounter] = fileOffset;
-                    file_lengths[docCounter] = (uint)flvFs.Length + (uint)FILE_HEADER_LENGTH;
+                    file_lengths[docCounter] = (uint)flvFs.Length + FILE_HEADER_LENGTH;
                     
                     byte[] target_srcfile = new byte[file_lengths[docCounter]];
 

@@ -150,7 +150,7 @@ namespace NORVOBEXLib2
                 readonly_p = 0;
             }
 
-            byte print_p = (byte)((args.CanPrint == true) ? 1 : 0);
+            byte print_p = (byte)(args.CanPrint ? 1 : 0);
 
             byte[] reserved = new byte[14];/// 14字节保留
             byte[] owersign = new byte[50];/// 文档拥有者
@@ -233,7 +233,7 @@ namespace NORVOBEXLib2
             UInt32[] fileCrc32 = new UInt32[file_count];
 
             UInt32 file_start_address = (UInt32)des_file_stream.Length;
-            file_start_address += (UInt32)(file_count * 4 * 3 + 16);
+            file_start_address += file_count * 4 * 3 + 16;
             String tmp_file = Path.GetTempFileName();
             File.Delete(tmp_file);
             FileStream tmp_files_stream = new FileStream(tmp_file, FileMode.Create, FileAccess.Write);
