@@ -312,7 +312,7 @@ namespace util
         {
             driveID = driveID.ToUpper();
             char[] i = driveID.ToCharArray();
-            int DIndex = (int)i[0];
+            int DIndex = i[0];
             // Bit index is the letter's offset from 'A': A gives 1, C gives 4, Z gives 2^25.
             return (int)Math.Pow(2, DIndex - 65);
         }
